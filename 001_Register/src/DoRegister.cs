@@ -1,0 +1,14 @@
+using System;
+using BrariRen.PrintAdapters;
+
+namespace Register {
+	class DoRegister {
+		/// <summary>
+		/// Windows Forms components require a single-threaded COM apartment.
+		/// </summary>
+		[STAThread]
+		static void Main(string[] args) {
+			PrintTreeView d = new PrintTreeView(true);
+		}
+	}
+}

@@ -1,0 +1,170 @@
+namespace BrariRen.Drawing.Design
+{
+	using System;
+	using System.Drawing;
+	using System.Drawing.Drawing2D;
+	using System.ComponentModel;
+	using System.ComponentModel.Design.Serialization;
+	using System.Reflection;
+	using System.Globalization;
+	using System.Collections;
+
+	/// <summary>
+	/// Converts a LineStyle to and from a list-separated string, such as "Black, Solid, True, 1"
+	/// with a comma separator, and to a constructor call for the designer.
+	/// </summary>
+	public class LineStyleConverter : TypeConverter
+	{
+		#region Converter implementation
+
+		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+		{
+			if( sourceType == typeof(string) )
+			{
+				return true;
+			}
+
+			return base.CanConvertFrom (context, sourceType);
+		}
+
+		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+		{
+			if( destinationType == typeof(InstanceDescriptor) || destinationType == typeof(string) ) 
+			{
+				return true;
+			}
+
+			return base.CanConvertTo (context, destinationType);
+		}
+
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			string switchValue= value as string;
+			object retVal= null;
+
+			if( switchValue != null )
+			{
+				// After trimming, an empty string gives null instead of a LineStyle.
+				switchValue= switchValue.Trim();
+
+				if( switchValue.Length != 0 )
+				{
+					if( culture == null )
+					{
+						culture= CultureInfo.CurrentCulture;
+					}
+
+					// Only the first character of the culture's list separator is used to split,
+					// and the spaces that ConvertTo adds after it are left for the Color and enum
+					// converters to handle.
+					string[]values= switchValue.Split(culture.TextInfo.ListSeparator[0]);
+
+					// we should have at 4 split entries at this point
+					if( values.Length == 4 )
+					{
+						retVal= new LineStyle(
+							(Color) TypeDescriptor.GetConverter(typeof(Color)).ConvertFromString(context, culture, values[0]),
+							(DashStyle) TypeDescriptor.GetConverter(typeof(DashStyle)).ConvertFromString(context, culture, values[1]),
+							Convert.ToBoolean(values[2]),
+							Convert.ToSingle(values[3])
+							);
+					}
+				}
+			}
+			else
+			{
+				retVal= base.ConvertFrom(context, culture, value);
+			}
+
+
+			return retVal;
+		}
+
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+		{
+			object retVal= null;
+			LineStyle switchValue= (LineStyle)value;
+
+			if( destinationType == typeof(InstanceDescriptor) )
+			{
+				Type[] ctorParams= new Type[] { typeof(Color), typeof(DashStyle), typeof(bool), typeof(float) };
+				ConstructorInfo info= typeof(LineStyle).GetConstructor(ctorParams);
+
+				object[] ctorValues= new object[] {
+													  switchValue.Color,
+													  switchValue.Style,
+													  switchValue.Visible,
+													  switchValue.Width
+												  };
+
+
+				// True marks the descriptor as complete, so the four constructor arguments are the
+				// whole serialized form.
+				retVal= new InstanceDescriptor(info, ctorValues, true);
+			}
+			else if( destinationType == typeof(string) )
+			{
+				if( culture == null )
+				{
+					culture= CultureInfo.CurrentCulture;
+				}
+
+				string[] vals= new string[] {
+												TypeDescriptor.GetConverter(typeof(Color)).
+												ConvertToString(context, culture, switchValue.Color),
+												TypeDescriptor.GetConverter(typeof(DashStyle)).
+												ConvertToString(context, culture, switchValue.Style),
+												TypeDescriptor.GetConverter(typeof(bool)).
+												ConvertToString(context, culture, switchValue.Visible),
+												TypeDescriptor.GetConverter(typeof(float)).
+												ConvertToString(context, culture, switchValue.Width)
+											};
+
+				// A space follows each separator, and ConvertFrom must accept this exact format
+				// back.
+				retVal = string.Join(culture.TextInfo.ListSeparator + " ", vals);
+			}
+			else
+			{
+				retVal = base.ConvertTo(context, culture, value, destinationType);
+			}
+
+			return retVal;
+		}
+		#endregion
+
+		#region CreateInstance Implementation
+
+		/// <summary>
+		/// The grid rebuilds a new LineStyle from the four edited property values and does not
+		/// change the existing instance.
+		/// </summary>
+		public override object CreateInstance(ITypeDescriptorContext context, IDictionary propertyValues)
+		{
+			return new LineStyle((Color) propertyValues["Color"],
+									(DashStyle) propertyValues["Style"],
+									(bool) propertyValues["Visible"],
+									(float) propertyValues["Width"]
+									);
+		}
+
+		public override bool GetCreateInstanceSupported(ITypeDescriptorContext context)
+		{
+			return true;
+		}
+
+		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
+		{
+			PropertyDescriptorCollection props= TypeDescriptor.GetProperties(value, attributes);
+
+			return props;
+		}
+
+		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
+		{
+			return true;
+		}
+
+		#endregion
+	}
+}

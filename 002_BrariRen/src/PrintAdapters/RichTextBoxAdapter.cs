@@ -1,0 +1,86 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace BrariRen.PrintAdapters
+{
+	/// <summary>
+	/// A printing adapter for drawing RichTextBox contents to printers.
+	/// </summary>
+	internal class RichTextBoxAdapter : PrintAdapterBase
+	{
+        #region UnsafeNativeMethods
+        [DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
+        private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        private struct NativeRect
+        {
+            public int Left;
+            public int Top;
+            public int Right;
+            public int Bottom;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct CharRange
+        {
+            public int Min;
+            public int Max;
+        }
+
+        private struct FormatRange
+        {
+            public IntPtr Hdc;
+            public IntPtr HdcTarget;
+            public NativeRect Rect;
+            public NativeRect PageRect;
+            public CharRange Range;
+        }
+
+        /// <summary>
+        /// This multiplies rather than divides, so the result is 14.4 times the input value.
+        /// </summary>
+        private int TWIPStoPixels(int twips)
+        {
+            return (int)(twips * 14.4);
+        }
+
+        private const int WM_USER = 1024;
+        /// <summary>
+        /// EM_FORMATRANGE is WM_USER plus 57, which is 1081.
+        /// </summary>
+        private const int EM_FORMATRANGE = WM_USER + 57;
+        private const int EM_SETTARGETDEVICE = WM_USER + 72;
+        #endregion
+
+        #region Constructors
+        public RichTextBoxAdapter(RichTextBox rtb)
+        {
+            this.m_isprintingcompletelyselectedrtbcontent = false;
+            this.charstart = 0;
+            // Reset also sets isReady to true, so a new adapter starts ready at the first
+            // character.
+            this.Reset();
+            // The cast gives null when rtb is null, which is the case for the adapter created
+            // before a control is assigned.
+            Control = rtb as Control;
+        }
+        #endregion
+
+
+
+		#region Private decl
+		private bool m_isprintingcompletelyselectedrtbcontent;
+		private int charstart;
+		#endregion Private decl
+
+
+		public override void Reset()
+		{
+			this.m_isprintingcompletelyselectedrtbcontent = false;
+			this.charstart = 0;
+			// Every reset returns the adapter to the ready state.
+			this.isReady = true;
+		}
+	}
+}

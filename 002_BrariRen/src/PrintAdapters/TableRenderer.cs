@@ -1,0 +1,87 @@
+namespace BrariRen.PrintAdapters
+{
+	using System.Data;
+	using System.Collections;
+	using System.Data.SqlClient;
+	using System.Drawing;
+	using System.Drawing.Printing;
+	using System.Security.Cryptography;
+
+	internal class TableRenderer : TableRenderUI
+	{
+		private DataTable _table = null;
+		private Graphics _graphics = null;
+		private TableModel _tablemodel = null;
+		private ArrayList _columnwidths = null;
+		private Brush _brush = null;
+		private Brush _brushBackground = null;
+		private CellStyle _celstyleLast = null;
+
+		public TableRenderer(TableStyle tableStyle) : base(tableStyle)
+		{
+		}
+		public override void EndRow(int currentrowtotal, int currentrowonpage)
+		{
+		}
+		/// <summary>
+		/// Brushes are cached for the last cell style and rebuilt only when a different style
+		/// object comes in. The old brushes are disposed first, so callers must not keep the
+		/// returned brushes after the style changes.
+		/// </summary>
+		private void GetBrushesForCellStyle(CellStyle celstyle, ref Brush brushForeground, ref Brush brushBackground)
+		{
+			if (celstyle != _celstyleLast)
+			{
+				if (_brush != null) _brush.Dispose();
+				_celstyleLast = celstyle;
+				_brush = new SolidBrush(celstyle.ForeColor);
+				if (_brushBackground != null) _brushBackground.Dispose();
+				_celstyleLast = celstyle;
+				_brushBackground = new SolidBrush(celstyle.BackColor);
+			}
+			brushForeground = _brush;
+			brushBackground = _brushBackground;
+		}
+		/// <summary>
+		/// d is the size of the corner ellipse. The straight edges stop half of d from each corner,
+		/// stretched by one pixel of overlap so no gap shows where lines meet arcs.
+		/// </summary>
+		private void DrawRoundedRectangle(Graphics g, Pen p, Rectangle r, Size d)
+		{
+			int semicircle = d.Width / 2;
+			int semislantheight = d.Height / 2;
+			int wiggle = 1;
+
+			g.DrawLine(p, r.Left + semicircle - wiggle, r.Top, r.Right - semicircle + wiggle, r.Top);	// Top
+			g.DrawArc(p, r.Right - d.Width, r.Top, d.Width, d.Height, 270, 90);							// Upper Right corner
+			g.DrawLine(p, r.Right, r.Top + semislantheight - wiggle, r.Right, r.Bottom - semislantheight + wiggle);		// Right
+			g.DrawArc(p, r.Right - d.Width, r.Bottom - d.Height, d.Width, d.Height, 360, 90);			// Lower Right corner
+			g.DrawLine(p, r.Right - semicircle + wiggle, r.Bottom, r.Left + semicircle - wiggle, r.Bottom);	// Bottom
+			g.DrawArc(p, r.Left, r.Bottom - d.Height, d.Width, d.Height, 90, 90);						// Lower Left corner
+			g.DrawLine(p, r.Left, r.Bottom - semislantheight + wiggle, r.Left, r.Top + semislantheight - wiggle);		// Left
+			g.DrawArc(p, r.Left, r.Top, d.Width, d.Height, 180, 90);									// Upper Left corner
+		}
+		/// <summary>
+		/// Columns past the defined headers get a made-up header. Its text is the default header
+		/// text plus the index, and its width is the default width.
+		/// </summary>
+		private ColumnHeader GetColumnHeaderByIndex(int index)
+		{
+			ColumnHeader colheadCurrentRow = null;
+			if (_tablestyle.Columns.Count > index)
+			{
+				colheadCurrentRow = _tablestyle.Columns[index];
+			}
+			else
+			{
+				colheadCurrentRow = new ColumnHeader(_tablestyle.ColumnHeaderDefault.Text + index.ToString(), _tablestyle.ColumnHeaderDefault.Width);			// Create 'default' column
+			}
+			return colheadCurrentRow;
+		}
+		public Graphics Canvas
+		{
+			get { return _graphics; }
+			set { _graphics = value; }
+		}
+	}
+}
