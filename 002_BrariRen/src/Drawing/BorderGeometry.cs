@@ -17,6 +17,14 @@ namespace BrariRen.Drawing
 		private BorderStyle parent;
 		#endregion Private declarations
 
+		#region Constructor
+		public BorderGeometry(Rectangle rectangle, BorderStyle parent)
+		{
+			this.rectangle = rectangle;
+			this.parent = parent;
+		}
+		#endregion Constructor
+
 		#region Properties
 		public Point TopEdgeStart
 		{

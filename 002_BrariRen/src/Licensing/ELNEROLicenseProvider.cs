@@ -312,7 +312,7 @@ namespace BrariRen.Licensing
 			catch (System.Exception)
 			{
 				string message = "You must be logged on as Administrator during registration.\r\n\r\nPlease log on as an Administrator, or contact your network administrator for assistance.";
-				MessageDialog msg = new MessageDialog((ICustDlg)this, message, this.GetProdName() + " Product Registration");
+				MessageDialog msg = new MessageDialog((ICustDlg)this.licenseInstance, message, this.GetProdName() + " Product Registration");
 				msg.ShowDialog();
 			}
 			return null;
@@ -1055,6 +1055,30 @@ namespace BrariRen.Licensing
 			private System.Windows.Forms.Button btnOK;
 
 			private System.ComponentModel.Container components = null;
+
+			/// <summary>
+			/// Initalizes a new message dialog with custom appearance
+			/// </summary>
+			/// <param name="custom">ICustDlg implementation</param>
+			/// <param name="message">text shown in the dialog</param>
+			/// <param name="caption">title of the dialog</param>
+			public MessageDialog(ICustDlg custom, string message, string caption)
+			{
+				InitializeComponent();
+
+				this.custDlg = custom;
+				if (this.custDlg != null)
+				{
+					this.picHeader.Image = this.custDlg.GetLogo();
+					this.picHeader.BackColor = this.custDlg.GetLogoBackCol();
+					this.BackColor = this.custDlg.GetDlgBackCol();
+					this.Icon = this.custDlg.GetIcon();
+					//update link
+					message = message.Replace("http://", this.custDlg.GetProductUri().AbsoluteUri);
+				}
+				this.rtfMessage.Text = message;
+				this.Text = caption;
+			}
 
 			/// <summary>
 			/// Clean up any resources being used.

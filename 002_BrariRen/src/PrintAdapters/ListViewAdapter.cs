@@ -25,6 +25,13 @@ namespace BrariRen.PrintAdapters
             // The style is shared by reference, so later changes made by ApplyTableStyle also
             // reach this model.
             this.re.TableStyle = tablestyle;
+            // EndInit builds an adapter in the designer before a ListView is set.
+            if (listview != null)
+            {
+                DataTable table;
+                this.LoadListViewIntoData(listview, out table);
+                this.re.DataSource = table;
+            }
         }
 
         /// <summary>
@@ -67,7 +74,7 @@ namespace BrariRen.PrintAdapters
             //
             foreach (System.Windows.Forms.ColumnHeader c in listview.Columns)
             {
-                tablestyle.Columns.Add(new BrariRen.Drawing.ColumnHeader(c.Text, c.Width));
+                tablestyle.Columns.Add(new BrariRen.PrintAdapters.ColumnHeader(c.Text, c.Width));
             }
 
             //

@@ -86,7 +86,7 @@ namespace BrariRen.PrintAdapters
 			tableStyle.BorderStyle.Draw(g, margins);
 
 			// adjust to exclude an inner border from the margins
-			probeTable.Draw(g, page, tableStyle.BorderStyle.SubtractBorders(margins),
+			probeTable.DrawPage(g, page, tableStyle.BorderStyle.SubtractBorders(margins),
 				out rused, out hasmorepages);
 
 			// The graphics state is saved and restored so that the rotation and text hint for the

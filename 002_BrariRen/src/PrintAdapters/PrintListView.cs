@@ -353,8 +353,8 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		[Category("Appearance")]
 		[Description("Specifies the TableStyle to use when printing the ListView.")]
-		[DefaultValue((BrariRen.Drawing.TableStyle)null)]
-		public BrariRen.Drawing.TableStyle TableStyle
+		[DefaultValue((BrariRen.PrintAdapters.TableStyle)null)]
+		public BrariRen.PrintAdapters.TableStyle TableStyle
 		{
 			get{ return this._tablestyle; }
 			// Setting the style to null makes the next print, Draw or EndInit fail when the style

@@ -161,6 +161,18 @@ namespace BrariRen.PrintAdapters
 
 		#region (final)overrides
 		/// <summary>
+		/// This corresponds to the PrintDocument.PrintPage event
+		/// </summary>
+		protected override void OnPrintPage(PrintPageEventArgs e)
+		{
+			bool Has = false;
+			this.Draw(e.Graphics, e.PageBounds, e.MarginBounds, out Rectangle used, out Has);
+			// PrintDocument keeps raising PrintPage while this is true.
+			e.HasMorePages = Has;
+			base.OnPrintPage(e);
+		}
+
+		/// <summary>
 		/// (This is final) -> tells the PrintMrg to reset the DOCUMENT to pagenumber one, and start from there
 		/// note: this corresponds to the PrintDocument.BeginPrint event
 		/// </summary>
@@ -213,8 +225,7 @@ namespace BrariRen.PrintAdapters
 		/// <param name="e"></param>
 		public void ChainPrintPage(PrintPageEventArgs e)
 		{
-			// This class does not override OnPrintPage, so a chained page raises PrintPage without
-			// drawing through the adapter.
+			// OnPrintPage draws the page through the adapter and then raises PrintPage.
 			this.OnPrintPage(e);
 		}
 

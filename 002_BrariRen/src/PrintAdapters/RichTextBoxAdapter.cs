@@ -82,5 +82,44 @@ namespace BrariRen.PrintAdapters
 			// Every reset returns the adapter to the ready state.
 			this.isReady = true;
 		}
+
+		/// <summary>
+		/// Formats the text from charstart into margins through EM_FORMATRANGE, continuing from
+		/// the first character the previous page left out.
+		/// </summary>
+		public override void DrawPage(System.Drawing.Graphics g, System.Drawing.Rectangle page, System.Drawing.Rectangle margins, out System.Drawing.Rectangle rused, out bool hasmorepages)
+		{
+			RichTextBox rtb = (RichTextBox)this.Control;
+			FormatRange fmt = new FormatRange();
+			fmt.Range.Min = this.charstart;
+			fmt.Range.Max = rtb.TextLength;
+			fmt.Rect.Left = this.TWIPStoPixels(margins.Left);
+			fmt.Rect.Top = this.TWIPStoPixels(margins.Top);
+			fmt.Rect.Right = this.TWIPStoPixels(margins.Right);
+			fmt.Rect.Bottom = this.TWIPStoPixels(margins.Bottom);
+			fmt.PageRect.Left = this.TWIPStoPixels(page.Left);
+			fmt.PageRect.Top = this.TWIPStoPixels(page.Top);
+			fmt.PageRect.Right = this.TWIPStoPixels(page.Right);
+			fmt.PageRect.Bottom = this.TWIPStoPixels(page.Bottom);
+
+			IntPtr hdc = g.GetHdc();
+			fmt.Hdc = hdc;
+			fmt.HdcTarget = hdc;
+			IntPtr lParam = Marshal.AllocCoTaskMem(Marshal.SizeOf(fmt));
+			Marshal.StructureToPtr(fmt, lParam, false);
+			int next = SendMessage(rtb.Handle, EM_FORMATRANGE, new IntPtr(1), lParam).ToInt32();
+			Marshal.FreeCoTaskMem(lParam);
+			g.ReleaseHdc(hdc);
+			// A null lParam frees the control's formatting cache.
+			SendMessage(rtb.Handle, EM_FORMATRANGE, IntPtr.Zero, IntPtr.Zero);
+
+			this.charstart = next;
+			hasmorepages = next < rtb.TextLength;
+			rused = margins;
+			if (!hasmorepages)
+			{
+				this.Reset();
+			}
+		}
 	}
 }

@@ -17,11 +17,63 @@ namespace BrariRen.PrintAdapters
 		private Brush _brushBackground = null;
 		private CellStyle _celstyleLast = null;
 
+		private Rectangle _rowbounds = Rectangle.Empty;
+		private int _cellleft = 0;
+
 		public TableRenderer(TableStyle tableStyle) : base(tableStyle)
 		{
 		}
+		public TableRenderer(DataTable table, TableStyle tableStyle) : base(tableStyle)
+		{
+			_table = table;
+		}
+		/// <summary>
+		/// Caches the width of every column of the table for the rows that follow.
+		/// </summary>
+		public override void BeginTable()
+		{
+			_columnwidths = new ArrayList();
+			for (int i = 0; i < _table.Columns.Count; i++)
+			{
+				_columnwidths.Add(GetColumnHeaderByIndex(i).Width);
+			}
+		}
+		public override void BeginRow(int currentrowtotal, int currentrowonpage)
+		{
+			_cellleft = _rowbounds.Left;
+		}
+		/// <summary>
+		/// Draws one cell of the current row, right of the previous one, as tall as the row.
+		/// </summary>
+		public override Size DrawCell(RowStyle rowstyle, int index, object content)
+		{
+			CellStyle celstyle = rowstyle.GetCellStyle(index, _columnwidths.Count);
+			Rectangle rectCell = new Rectangle(_cellleft, _rowbounds.Top, (int)_columnwidths[index], _rowbounds.Height);
+			Brush brushForeground = null;
+			Brush brushBackground = null;
+			GetBrushesForCellStyle(celstyle, ref brushForeground, ref brushBackground);
+			_graphics.FillRectangle(brushBackground, rectCell);
+			_graphics.DrawString(System.Convert.ToString(content), celstyle.Font, brushForeground, rectCell);
+			celstyle.BorderStyles.Draw(_graphics, rectCell);
+			_cellleft += rectCell.Width;
+			return rectCell.Size;
+		}
 		public override void EndRow(int currentrowtotal, int currentrowonpage)
 		{
+		}
+		/// <summary>
+		/// The height of a row is the height of its tallest cell text, wrapped to its column.
+		/// </summary>
+		public int MeasureRow(RowStyle rowstyle, object[] contents)
+		{
+			int height = 0;
+			for (int i = 0; i < contents.Length; i++)
+			{
+				CellStyle celstyle = rowstyle.GetCellStyle(i, contents.Length);
+				SizeF size = _graphics.MeasureString(System.Convert.ToString(contents[i]), celstyle.Font, (int)_columnwidths[i]);
+				height = System.Math.Max(height, (int)System.Math.Ceiling(size.Height));
+			}
+			return height;
 		}
 		/// <summary>
 		/// Brushes are cached for the last cell style and rebuilt only when a different style
@@ -65,7 +117,7 @@ namespace BrariRen.PrintAdapters
 		/// Columns past the defined headers get a made-up header. Its text is the default header
 		/// text plus the index, and its width is the default width.
 		/// </summary>
-		private ColumnHeader GetColumnHeaderByIndex(int index)
+		public ColumnHeader GetColumnHeaderByIndex(int index)
 		{
 			ColumnHeader colheadCurrentRow = null;
 			if (_tablestyle.Columns.Count > index)
@@ -82,6 +134,14 @@ namespace BrariRen.PrintAdapters
 		{
 			get { return _graphics; }
 			set { _graphics = value; }
+		}
+		/// <summary>
+		/// The area of the row being drawn; its cells are laid out from its left edge.
+		/// </summary>
+		public Rectangle RowBounds
+		{
+			get { return _rowbounds; }
+			set { _rowbounds = value; }
 		}
 	}
 }

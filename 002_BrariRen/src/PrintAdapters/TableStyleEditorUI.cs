@@ -475,7 +475,7 @@ namespace BrariRen.PrintAdapters
 			bool finished = false;
 			// The full client rectangle is passed alongside the inset one. The measured rectangle
 			// and the finished flag are not used by the preview.
-			grid.PaintGrid(gr, this.panelPreview.ClientRectangle, r, out mr, out finished);
+			grid.DrawPage(gr, this.panelPreview.ClientRectangle, r, out mr, out finished);
 			gr.Dispose();
 			// The title is refreshed on every paint, because both grid edits and preset copies
 			// change the style name without touching the title elsewhere.

@@ -32,6 +32,17 @@ namespace BrariRen.PrintAdapters
 		private System.Drawing.Color m_color;
 		#endregion
 
+		#region constructor
+		public TreeNodePainter(TreeViewAdapter owner, System.Windows.Forms.TreeNode node, int level)
+		{
+			m_owner = owner;
+			m_node = node;
+			m_level = level;
+			m_font = node.NodeFont != null ? node.NodeFont : node.TreeView.Font;
+			m_color = node.ForeColor != System.Drawing.Color.Empty ? node.ForeColor : node.TreeView.ForeColor;
+		}
+		#endregion
+
 		#region accessors
         public System.Windows.Forms.TreeNode Node
 		{
@@ -45,7 +56,65 @@ namespace BrariRen.PrintAdapters
 			set { m_level = value; }
 		}
 		#endregion
+
+		#region public routines
+		// Draws the node's line at location: indent, connector with its +/- box, check box and
+		// text. Returns the right edge of the text.
+		public int Draw(System.Drawing.Graphics g, System.Drawing.Point location)
+		{
+			System.Windows.Forms.TreeView tree = m_node.TreeView;
+			using(System.Drawing.Brush brush = new System.Drawing.SolidBrush(m_color))
+			{
+				DrawIndent(g, ref location, brush);
+
+				if(m_level > 0 || tree.ShowRootLines)
+				{
+					TreePlusMinusElements plusMinus = TreePlusMinusElements.None;
+					if(tree.ShowPlusMinus && m_node.Nodes.Count > 0)
+					{
+						plusMinus = (m_owner.TreeExpanded || m_node.IsExpanded) ? TreePlusMinusElements.Minus : TreePlusMinusElements.Plus;
+					}
+					System.Drawing.Rectangle r = new System.Drawing.Rectangle(location, new System.Drawing.Size(tree.Indent, tree.ItemHeight));
+					DrawLine(g, r, brush, tree.ShowLines ? LineElement() : TreeLineElements.None, plusMinus);
+					location.X += tree.Indent;
+				}
+
+				if(tree.CheckBoxes)
+				{
+					int size = System.Math.Min(13, tree.ItemHeight);
+					DrawCheckBox(g, new System.Drawing.Rectangle(location.X, location.Y + (tree.ItemHeight - size) / 2, size, size), brush);
+					location.X += size + 3;
+				}
+
+				System.Drawing.SizeF text = g.MeasureString(m_node.Text, m_font);
+				g.DrawString(m_node.Text, m_font, brush, location.X, location.Y + (tree.ItemHeight - text.Height) / 2);
+				return location.X + (int)System.Math.Ceiling(text.Width);
+			}
+		}
+		#endregion
+
 		#region protected routines
+		// The connector of a node: the first root has nothing above it, and a node with no
+		// later sibling has nothing below it.
+		protected TreeLineElements LineElement()
+		{
+			bool first = m_node.Parent == null && m_node.PrevNode == null;
+			if(m_node.NextNode != null)
+				return first ? TreeLineElements.FirstChild : TreeLineElements.MiddleChild;
+			return first ? TreeLineElements.OnlyChild : TreeLineElements.LastChild;
+		}
+
+		// Answers whether the ancestor drawn in the column levels up from node (node itself
+		// when levels is 1) is the last of its siblings, so no line passes down that column.
+		protected bool Sibling(int levels, System.Windows.Forms.TreeNode node)
+		{
+			for(int i = 1; i < levels; i++)
+			{
+				node = node.Parent;
+			}
+			return node.NextNode == null;
+		}
+
 		// This routine draws the indent lines for the node
 		// and moves the location passed as parameter
 		// past the indent.
@@ -67,8 +136,8 @@ namespace BrariRen.PrintAdapters
 					if((i == 0 && tree.ShowRootLines)
 						|| i > 0)
 					{
-						// A vertical pass-through line is drawn only where no sibling follows at
-						// that level.
+						// A vertical pass-through line is drawn only where the ancestor in that
+						// column has a later sibling.
 						if(!sibling)
 						{
 							DrawLine(g, r, brush, TreeLineElements.NoChild, TreePlusMinusElements.None);
