@@ -58,6 +58,13 @@ namespace BrariRen.Drawing.Design
 					// and the spaces that ConvertTo adds after it are left for the Color and enum
 					// converters to handle.
 					string[]values= switchValue.Split(culture.TextInfo.ListSeparator[0]);
+					// A colour without a name is written as a list of its own ("R, G, B"), so the
+					// colour is all but the last three entries.
+					if( values.Length > 4 )
+					{
+						values= new string[] { string.Join(culture.TextInfo.ListSeparator.Substring(0, 1), values, 0, values.Length - 3),
+												 values[values.Length - 3], values[values.Length - 2], values[values.Length - 1] };
+					}
 
 					// we should have at 4 split entries at this point
 					if( values.Length == 4 )
