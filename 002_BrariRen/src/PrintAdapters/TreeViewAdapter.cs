@@ -71,7 +71,6 @@ namespace BrariRen.PrintAdapters
 				{
 					this.AddPrintNodes(node);
 				}
-				this.nodeindex = 0;
 				this.drawing = true;
 			}
 
