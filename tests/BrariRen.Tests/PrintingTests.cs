@@ -142,7 +142,7 @@ namespace BrariRen.Tests
 		private static PrintDataTable TableDocument(int rows)
 		{
 			PrintDataTable document = Support.Licensed(() => new PrintDataTable { DataSource = People(rows) });
-			document.TableStyle.HeadingRowStyle.CellStyleDefault = Plain("", Color.Silver);
+			document.TableStyle.HeadingRowStyle.CellStyleDefault = Plain("", Color.Khaki);
 			document.TableStyle.BodyRowStyle.CellStyleDefault = Plain("", Color.Honeydew);
 			return document;
 		}
@@ -178,9 +178,9 @@ namespace BrariRen.Tests
 			foreach (Bitmap page in pages)
 			{
 				// Columns are 70 wide from the inner edge of the page border.
-				Assert.Equal(Color.Silver, ColoursDown(page, Inside.Left + 66, Color.Silver, Color.Honeydew, Color.PapayaWhip)[0]);
-				Assert.DoesNotContain(Color.PapayaWhip, ColoursDown(page, Inside.Left + 66, Color.Silver, Color.Honeydew, Color.PapayaWhip));
-				Assert.Equal(new[] { Color.Silver, Color.PapayaWhip }, ColoursDown(page, Inside.Left + 206, Color.Silver, Color.Honeydew, Color.PapayaWhip).Distinct());
+				Assert.Equal(Color.Khaki, ColoursDown(page, Inside.Left + 66, Color.Khaki, Color.Honeydew, Color.PapayaWhip)[0]);
+				Assert.DoesNotContain(Color.PapayaWhip, ColoursDown(page, Inside.Left + 66, Color.Khaki, Color.Honeydew, Color.PapayaWhip));
+				Assert.Equal(new[] { Color.Khaki, Color.PapayaWhip }, ColoursDown(page, Inside.Left + 206, Color.Khaki, Color.Honeydew, Color.PapayaWhip).Distinct());
 				Assert.True(Support.Count(page, Color.Gray, new Rectangle(325, 450, 200, 200)) > 100);
 			}
 		}
@@ -240,10 +240,10 @@ namespace BrariRen.Tests
 			document.TableStyle.AutoDetectHeadings = false;
 
 			Bitmap page = Support.PrintChained(document).Single();
-			Color[] expected = { Color.Silver, Color.LightBlue, Color.LightPink, Color.LightBlue, Color.LightPink, Color.LightBlue, Color.LightPink };
-			Assert.Equal(expected, ColoursDown(page, Inside.Left + 196, Color.Silver, Color.LightBlue, Color.LightPink, Color.Honeydew));
-			Assert.Equal(expected, ColoursDown(page, Inside.Left + 336, Color.Silver, Color.LightBlue, Color.LightPink, Color.Honeydew));
-			Assert.Empty(ColoursDown(page, Inside.Left + 346, Color.Silver, Color.LightBlue, Color.LightPink, Color.Honeydew));
+			Color[] expected = { Color.Khaki, Color.LightBlue, Color.LightPink, Color.LightBlue, Color.LightPink, Color.LightBlue, Color.LightPink };
+			Assert.Equal(expected, ColoursDown(page, Inside.Left + 196, Color.Khaki, Color.LightBlue, Color.LightPink, Color.Honeydew));
+			Assert.Equal(expected, ColoursDown(page, Inside.Left + 336, Color.Khaki, Color.LightBlue, Color.LightPink, Color.Honeydew));
+			Assert.Empty(ColoursDown(page, Inside.Left + 346, Color.Khaki, Color.LightBlue, Color.LightPink, Color.Honeydew));
 		}
 
 		[Fact]

@@ -166,18 +166,24 @@ namespace BrariRen.Drawing
 			// A copy is adjusted so the caller's rectangle stays unchanged.
 			Rectangle rectNew = new Rectangle(rectTarget.Location, rectTarget.Size);
 
-			// Offset moves the left side in but keeps the width, so the right side moves too. For
+			// The left side moves in and the width shrinks with it, so the right side stays. For
 			// example, a rectangle at x 0 with width 100, a left width of 2 and a right width of 3
-			// ends up at x 2 with width 97.
+			// ends up at x 2 with width 95.
 			if ( this.LeftLineStyle.Visible )
+			{
 				rectNew.Offset((int)LeftLineStyle.Width, 0 );
+				rectNew.Width -= (int)LeftLineStyle.Width;
+			}
 
 			if ( this.RightLineStyle.Visible )
 				rectNew.Width -= (int)RightLineStyle.Width;
 
-			// Top is handled like left: it moves the rectangle down without reducing the height.
+			// Top is handled like left: it moves the rectangle down and reduces the height.
 			if ( this.TopLineStyle.Visible )
+			{
 				rectNew.Offset(0, (int)TopLineStyle.Width );
+				rectNew.Height -= (int)TopLineStyle.Width;
+			}
 
 			if ( this.BottomLineStyle.Visible )
 				rectNew.Height -= (int)BottomLineStyle.Width;

@@ -76,9 +76,15 @@ namespace BrariRen.PrintAdapters
 			// the master document is done, set up the chaining call
 			if( currentDocument == masterDocument )
 			{
+				// With nothing chained the job ends with the master's last page.
+				if( chainedDocumentslist == null || chainedDocumentslist.Count == 0 )
+				{
+					currentDocument= null;
+					return;
+				}
+
 				// This page event is only used for switching. HasMorePages is forced to true so
-				// the next page event starts the first chained document. An empty list throws
-				// here.
+				// the next page event starts the first chained document.
 				currentChainIndex= 0;
 				currentDocument= (PrintDocument)chainedDocumentslist[currentChainIndex];
 				e.HasMorePages = true;

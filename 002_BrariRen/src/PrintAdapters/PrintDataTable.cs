@@ -170,6 +170,7 @@ namespace BrariRen.PrintAdapters
 			// A new model is built for every print job, so changes to the data or style between
 			// jobs are picked up and paging starts again from the first row.
 			probeTable = new TableModel(dataTable, tableStyle);
+			base.OnBeginPrint(e);
 		}
 
 		#endregion PrintDocument overrides

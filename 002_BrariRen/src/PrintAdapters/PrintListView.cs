@@ -27,6 +27,10 @@ namespace BrariRen.PrintAdapters
 		private ListViewAdapter _printview = null;
         private TableStyle _tablestyle = new TableStyle();
 		private bool _custstyle = false;
+		/// <summary>
+		/// True while Draw has pages left to print.
+		/// </summary>
+		private bool _drawing = false;
 
         /// <summary>
         /// Holds the licence granted at construction; stays null when the bool constructor is used.
@@ -167,11 +171,12 @@ namespace BrariRen.PrintAdapters
         [Description("Render a portion of the tree into the given Rectangle. Call this function again with the next pages' rectangle to print the next set of nodes into it.")]
 		public void Draw(Graphics g, Rectangle page, Rectangle margins, out Rectangle rused, out bool hasmorepages)
 		{
-			// Rebuilding the adapter here restarts the table at its first row on every call,
-			// unlike OnPrintPage, which reuses the adapter from OnBeginPrint.
-			this._printview = new ListViewAdapter(this._listview, this._tablestyle);
+			// The adapter is rebuilt only for the first page, so the next calls continue from the
+			// row the previous page stopped at.
+			if(!this._drawing)
+				this._printview = new ListViewAdapter(this._listview, this._tablestyle);
 
-			if(!this.CustomStyle)
+			if(!this._drawing && !this.CustomStyle)
 			{
 				this.LoadTableStyle();
 			}
@@ -179,6 +184,7 @@ namespace BrariRen.PrintAdapters
 			// The table is laid out inside the margins less the border widths, so the border drawn
 			// after it does not overlap the rows.
 			this._printview.DrawPage(g, page, this.TableStyle.BorderStyle.SubtractBorders(margins), out rused, out hasmorepages);
+			this._drawing = hasmorepages;
             // The border is drawn around the area the table actually used, not the whole margin
             // area, so it follows the printed content.
             this.TableStyle.BorderStyle.Draw(g, rused);

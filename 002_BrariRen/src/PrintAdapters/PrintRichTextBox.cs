@@ -49,8 +49,7 @@ namespace BrariRen.PrintAdapters
 			if(container != null)
 				container.Add(this);
 			InitializeComponent();
-			// The border style is created after InitializeComponent; the bool constructor never
-			// creates it, so Draw fails on such an instance until BorderStyles is set.
+			// The border style is created after InitializeComponent; Draw needs it.
 			this._borderstyles = new BrariRen.Drawing.BorderStyle();
 		}
 
@@ -76,12 +75,13 @@ namespace BrariRen.PrintAdapters
         /// </remarks>
         public PrintRichTextBox(bool register)
         {
-            // This constructor leaves License, components and _borderstyles null.
+            // This constructor leaves License and components null.
             if (register)
             {
                 ELNEROLicenseProvider p = new ELNEROLicenseProvider();
                 p.GetLicense(null, typeof(PrintRichTextBox), this, false);
             }
+            this._borderstyles = new BrariRen.Drawing.BorderStyle();
 
         }
 		#endregion NULL Constructors
@@ -180,8 +180,9 @@ namespace BrariRen.PrintAdapters
 		protected override void OnBeginPrint(PrintEventArgs e)
 		{
             // Resetting sets the text position back to the start so that each job prints from the
-            // first character. The base BeginPrint event is not raised here.
+            // first character.
             this._adapter.Reset();
+            base.OnBeginPrint(e);
 		}
 
         protected override void Dispose(bool disposing)

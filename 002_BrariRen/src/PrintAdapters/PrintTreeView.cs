@@ -25,8 +25,7 @@ namespace BrariRen.PrintAdapters
         private TreeViewAdapter _printadapter = new TreeViewAdapter(null, true);
         private bool _printexpanded = true;
         /// <summary>
-        /// Created by the container and default constructors; it stays null with the bool
-        /// constructor.
+        /// Created by every constructor; Draw needs it.
         /// </summary>
         private BrariRen.Drawing.BorderStyle _borderstyles = null;
         private Container components = null;
@@ -78,12 +77,13 @@ namespace BrariRen.PrintAdapters
         /// </remarks>
         public PrintTreeView(bool register)
         {
-            // This constructor leaves License, components and _borderstyles null.
+            // This constructor leaves License and components null.
             if (register)
             {
                 ELNEROLicenseProvider p = new ELNEROLicenseProvider();
                 p.GetLicense(null, typeof(PrintTreeView), this, false);
             }
+            this._borderstyles = new BrariRen.Drawing.BorderStyle();
 
         }
         #endregion NULL Constructors
@@ -214,9 +214,9 @@ namespace BrariRen.PrintAdapters
 
         protected override void OnBeginPrint(PrintEventArgs e)
         {
-            // This returns the adapter to the first node for each job. The base BeginPrint event
-            // is not raised.
+            // This returns the adapter to the first node for each job.
             this._printadapter.Reset();
+            base.OnBeginPrint(e);
         }
 
 

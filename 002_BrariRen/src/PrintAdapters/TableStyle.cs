@@ -174,8 +174,7 @@ namespace BrariRen.PrintAdapters
 		{
 		}
 		/// <summary>
-		/// Deep copy of the name, flags, row styles and border. Columns are not copied, so the
-		/// clone keeps the columns from the parameterless constructor.
+		/// Deep copy of the name, flags, row styles, border and columns.
 		/// </summary>
 		public object Clone()
 		{
@@ -189,6 +188,11 @@ namespace BrariRen.PrintAdapters
 			{
 				clone.RowStyles.Add((RowStyle)rstyl.Clone());
 			}
+			foreach(ColumnHeader colhead in this.Columns)
+			{
+				clone.Columns.Add((ColumnHeader)colhead.Clone());
+			}
+			clone.ColumnHeaderDefault = (ColumnHeader)this.ColumnHeaderDefault.Clone();
 			return clone;
 		}
 	}

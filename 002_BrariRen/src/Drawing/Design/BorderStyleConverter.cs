@@ -51,16 +51,34 @@ namespace BrariRen.Drawing.Design
 					// which matches what ConvertTo writes for single-character separators.
 					char separator = culture.TextInfo.ListSeparator[0];				
 					string[] strArray=s.Split(new char[] { separator });
-					// Any other count of parts, and an empty or blank string, gives null and not
+					// Each side is written as a LineStyle list of its own, which ends with its
+					// visible flag and its width, so the parts are joined back into the sides.
+					ArrayList sides = new ArrayList();
+					string side = null;
+					bool visible;
+					for (int i = 0; i < strArray.Length; i++)
+					{
+						side = side == null ? strArray[i] : side + separator + strArray[i];
+						if (i > 0 && bool.TryParse(strArray[i - 1].Trim(), out visible))
+						{
+							sides.Add(side);
+							side = null;
+						}
+					}
+					if (side != null)
+						sides.Add(side);
+					strArray = (string[])sides.ToArray(typeof(string));
+					// Any other count of sides, and an empty or blank string, gives null and not
 					// an exception.
 					if (strArray.Length==4)
 					{						
-						// Each part is converted through Convert.ChangeType, so a part it cannot
+						// Each side is converted by the LineStyle converter, so a side it cannot
 						// convert throws.
-						LineStyle topLineStyle = (LineStyle)Convert.ChangeType(strArray[0], typeof(LineStyle));
-						LineStyle bottomLineStyle = (LineStyle)Convert.ChangeType(strArray[1], typeof(LineStyle));						
-						LineStyle leftLineStyle = (LineStyle)Convert.ChangeType(strArray[2], typeof(LineStyle));
-						LineStyle rightLineStyle = (LineStyle)Convert.ChangeType(strArray[3], typeof(LineStyle));
+						TypeConverter converter = TypeDescriptor.GetConverter(typeof(LineStyle));
+						LineStyle topLineStyle = (LineStyle)converter.ConvertFromString(context, culture, strArray[0]);
+						LineStyle bottomLineStyle = (LineStyle)converter.ConvertFromString(context, culture, strArray[1]);						
+						LineStyle leftLineStyle = (LineStyle)converter.ConvertFromString(context, culture, strArray[2]);
+						LineStyle rightLineStyle = (LineStyle)converter.ConvertFromString(context, culture, strArray[3]);
 						result = new BorderStyle(topLineStyle,bottomLineStyle,leftLineStyle,rightLineStyle);
 					}
 				}

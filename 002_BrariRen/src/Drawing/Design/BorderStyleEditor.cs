@@ -37,6 +37,8 @@ namespace BrariRen.Drawing.Design
 					BorderStyleEditorUI borderStyleUIEditor = new BorderStyleEditorUI(editorService);
 					borderStyleUIEditor.BorderStyle = borderStyleNews;
 					DialogResult dr = borderStyleUIEditor.ShowDialog();
+					// The form is closed and its result read, so its window handles can go.
+					borderStyleUIEditor.Dispose();
 
 					if (dr == DialogResult.OK)
 					{

@@ -73,7 +73,7 @@ namespace BrariRen.Drawing.Design
 							(Color) TypeDescriptor.GetConverter(typeof(Color)).ConvertFromString(context, culture, values[0]),
 							(DashStyle) TypeDescriptor.GetConverter(typeof(DashStyle)).ConvertFromString(context, culture, values[1]),
 							Convert.ToBoolean(values[2]),
-							Convert.ToSingle(values[3])
+							Convert.ToSingle(values[3], culture)
 							);
 					}
 				}
