@@ -96,13 +96,19 @@ namespace BrariRen.Tests
 		}
 
 		[Fact]
-		public void LineStyleTextRoundTrips()
+		public void LineAndBorderStyleTextRoundTrips()
 		{
 			TypeConverter converter = TypeDescriptor.GetConverter(typeof(LineStyle));
 			LineStyle style = new LineStyle(Color.Teal, DashStyle.DashDot, false, 2.5f);
 			string text = converter.ConvertToString(null, CultureInfo.InvariantCulture, style);
 			AssertSame(style, (LineStyle)converter.ConvertFromString(null, CultureInfo.InvariantCulture, text));
 			Assert.Null(converter.ConvertFromString(null, CultureInfo.InvariantCulture, "  "));
+
+			BorderStyle border = new BorderStyle(Color.Navy, DashStyle.Dash, true, 2f);
+			border.LeftLineStyle = style;
+			converter = TypeDescriptor.GetConverter(typeof(BorderStyle));
+			text = converter.ConvertToString(null, CultureInfo.InvariantCulture, border);
+			AssertSame(border, (BorderStyle)converter.ConvertFromString(null, CultureInfo.InvariantCulture, text));
 		}
 
 		[Fact]
@@ -181,6 +187,7 @@ namespace BrariRen.Tests
 			PrintDataTable document = Support.Licensed(() => new PrintDataTable());
 			TableStyle old = document.TableStyle;
 			List<string> seen;
+			old.Columns.Add(new ColumnHeader("Who", 200));
 			using (Support.AnswerDialogs(form =>
 			{
 				ListBox presets = Support.All(form).OfType<ListBox>().Single();
@@ -194,6 +201,7 @@ namespace BrariRen.Tests
 			Assert.NotSame(old, document.TableStyle);
 			Assert.Equal("Highlight 1", document.TableStyle.Name);
 			Assert.Equal("styleRHcolumn", document.TableStyle.BodyRowStyle.CellStyles[0].Name);
+			Assert.Equal("Who 200", document.TableStyle.Columns.Cast<ColumnHeader>().Select(c => c.Text + " " + c.Width).Single());
 			Assert.Equal("(default)", old.Name);
 
 			PrintListView list = Support.Licensed(() => new PrintListView());

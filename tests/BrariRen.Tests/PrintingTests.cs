@@ -72,7 +72,10 @@ namespace BrariRen.Tests
 		public void ATreePrintsEveryNodeExpandedOnPagesWithABorder()
 		{
 			PrintTreeView document = Support.Licensed(() => new PrintTreeView { TreeViewControl = SampleTree() });
+			int begun = 0;
+			document.BeginPrint += (s, e) => begun++;
 			List<Bitmap> pages = Support.PrintChained(document);
+			Assert.Equal(1, begun);
 			Assert.True(pages.Count > 1);
 			Assert.True(Support.Count(pages[0], Color.Red, Inside) > 20);
 			foreach (Bitmap page in pages)
@@ -86,6 +89,15 @@ namespace BrariRen.Tests
 			Assert.Equal(pages.Count, lines.Count);
 			Assert.True(lines.Take(lines.Count - 1).All(n => n == lines[0]));
 			Assert.Equal(lines, LinesPerPage(document));
+
+			// The registration constructor's document prints the same pages.
+			List<string> notices;
+			PrintTreeView registered;
+			using (Support.AnswerDialogs(form => Support.Click(form, "OK"), out notices))
+			{
+				registered = new PrintTreeView(true) { TreeViewControl = document.TreeViewControl };
+			}
+			Assert.Equal(lines, LinesPerPage(registered));
 		}
 
 		[Fact]
@@ -172,8 +184,11 @@ namespace BrariRen.Tests
 			RowStyle body = document.TableStyle.BodyRowStyle;
 			body.CellStyles.Add(Plain("last", Color.PapayaWhip));
 			body.CellStyleMappings.Add(new CellStyleMapping(0, ColumnIndexNumbering.FromRight, "last"));
+			int begun = 0;
+			document.BeginPrint += (s, e) => begun++;
 
 			List<Bitmap> pages = Support.PrintChained(document);
+			Assert.Equal(1, begun);
 			Assert.True(pages.Count > 1);
 			foreach (Bitmap page in pages)
 			{
@@ -217,6 +232,16 @@ namespace BrariRen.Tests
 				Assert.All(heights, h => Assert.Equal(0, (h - heading) % row));
 				Assert.Equal(120, heights.Sum(h => (h - heading) / row));
 				Assert.True(heights.All(h => h <= Support.MarginBounds.Height));
+
+				// The rows stay inside a thick page border on every side.
+				document.TableStyle.BorderStyle = new BorderStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 10f);
+				document.ChainBeginPrint(new PrintDocument(), new PrintEventArgs());
+				Rectangle inner = Rectangle.Inflate(Support.MarginBounds, -10, -10);
+				do
+				{
+					document.Draw(g, Support.PageBounds, Support.MarginBounds, out Rectangle used, out more);
+					Assert.True(inner.Contains(used), used.ToString());
+				} while (more);
 
 				// A page too short for any row still takes one.
 				PrintDataTable three = TableDocument(3);
@@ -263,6 +288,18 @@ namespace BrariRen.Tests
 			document.ListViewControl = view;
 			List<Bitmap> pages = Support.PrintChained(document);
 			Assert.True(pages.Count > 1);
+			int drawn = 0;
+			using (Bitmap bitmap = new Bitmap(Support.PageBounds.Width, Support.PageBounds.Height))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				bool more = true;
+				while (more && drawn < 50)
+				{
+					document.Draw(g, Support.PageBounds, Support.MarginBounds, out Rectangle used, out more);
+					drawn++;
+				}
+			}
+			Assert.Equal(pages.Count, drawn);
 			Assert.Equal("(people)", document.TableStyle.Name);
 			Assert.Equal(new[] { "Name 150", "City 100", "Phone 120" }, document.TableStyle.Columns.Cast<ColumnHeader>().Select(c => c.Text + " " + c.Width));
 			foreach (Bitmap page in pages)
@@ -292,6 +329,15 @@ namespace BrariRen.Tests
 			Bitmap page = Support.PrintChained(document).Single();
 			Assert.Equal(Support.MarginBounds.Width + 1, Support.Count(page, Color.Black, new Rectangle(100, 100, 651, 1)));
 			Assert.Single(Support.PrintChained(document));
+
+			List<string> notices;
+			PrintRichTextBox registered;
+			using (Support.AnswerDialogs(form => Support.Click(form, "OK"), out notices))
+			{
+				registered = new PrintRichTextBox(true) { RichTextBoxControl = box };
+			}
+			page = Support.PrintChained(registered).Single();
+			Assert.Equal(Support.MarginBounds.Width + 1, Support.Count(page, Color.Black, new Rectangle(100, 100, 651, 1)));
 		}
 
 		/// <summary>
@@ -346,6 +392,21 @@ namespace BrariRen.Tests
 			Assert.Equal(new[] { "master", "table", "table", "tree" }, printed);
 			Assert.True(Support.Count(pages[0], Color.Gold, Support.MarginBounds) > 1000);
 			Assert.Equal(0, Support.Count(pages[1], Color.Gold, Support.MarginBounds));
+
+			// With nothing chained, after a Reset or never set, the master's page ends the job.
+			manager.Reset();
+			foreach (PageManager alone in new[] { manager, new PageManager() })
+			{
+				master = new MasterDocument();
+				master.PrintPage += alone.ChainPages;
+				using (Bitmap bitmap = new Bitmap(Support.PageBounds.Width, Support.PageBounds.Height))
+				{
+					PrintPageEventArgs e = Support.NewPage(bitmap);
+					master.RaisePrintPage(e);
+					e.Graphics.Dispose();
+					Assert.False(e.HasMorePages);
+				}
+			}
 		}
 	}
 }
