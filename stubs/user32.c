@@ -3,7 +3,7 @@
  * control. Windows' text layout is not rebuilt here: EM_FORMATRANGE draws nothing and answers the
  * end of the requested range, as if all of it fitted on the page; with a null lParam (free the
  * formatting cache) it answers 0. EM_SETTARGETDEVICE answers success; other messages answer 0.
- * Built by 002_BrariRen/BrariRen.csproj into libuser32.so beside BrariRen.dll, where Mono finds it
+ * Built by BrariRen/BrariRen.csproj into libuser32.so beside BrariRen.dll, where Mono finds it
  * before its own user32 no-op.
  */
 #include <stdint.h>
