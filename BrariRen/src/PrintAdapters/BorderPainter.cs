@@ -7,9 +7,9 @@ namespace BrariRen.PrintAdapters
 	/// </summary>
 	internal class BorderPainter
 	{
-		private bool bCan;
-		private bool bInc;
-		private float fRadius;
+		private bool bCanDraw;
+		private bool bEnabled;
+		private float fPenWidth;
 		private Color clr;
 		private Pen p;
 		private Size sz;
@@ -17,12 +17,11 @@ namespace BrariRen.PrintAdapters
 		#region Properties
 		public float PenWidth
 		{
-			// The pen width is kept in the field named fRadius, and Draw uses the same value as
-			// both pen width and inset.
-			get{ return this.fRadius; }
+			// Draw uses the pen width as the inset as well.
+			get{ return this.fPenWidth; }
 			set
 			{ 
-				this.fRadius = value;
+				this.fPenWidth = value;
 				// Every change recreates the pen, so the old one is disposed first to release its
 				// GDI handle.
 				this.LoadPen();
@@ -47,10 +46,10 @@ namespace BrariRen.PrintAdapters
 
 		public bool IsEnabled
 		{ 
-			get{ return this.bInc; }
+			get{ return this.bEnabled; }
 			set
 			{ 
-				this.bInc = value;
+				this.bEnabled = value;
 				this.LoadResize();
 			}
 		}
@@ -63,11 +62,11 @@ namespace BrariRen.PrintAdapters
 			{
 				this.p.Dispose();
 			}
-			this.p = new Pen(this.clr, this.fRadius); 
+			this.p = new Pen(this.clr, this.fPenWidth); 
 			LoadResize();
 			// Draw does nothing until the pen has been created once, by setting either PenWidth or
 			// PenColor.
-			this.bCan = true;
+			this.bCanDraw = true;
 		}
 
 		private void LoadResize()
@@ -143,19 +142,19 @@ namespace BrariRen.PrintAdapters
 
 		public void Draw(Graphics g, Rectangle  r)
 		{
-			if(this.bCan)
+			if(this.bCanDraw)
 			{
 				// The rectangle is moved in by half the pen width so that the stroke stays inside
 				// r. Widths under 2 give no inset.
-				float fpad = this.fRadius / 2;
+				float fpad = this.fPenWidth / 2;
 				if(fpad < 1)
 				{
 					fpad = 0;
 				}
 				// For example, with a width of 100 and a pen of 4, the rectangle spans 96 starting
 				// at 2, so the stroke ends at 100.
-				float fwid = r.Width - this.fRadius;
-				float fhgt = r.Height - this.fRadius;
+				float fwid = r.Width - this.fPenWidth;
+				float fhgt = r.Height - this.fPenWidth;
 				// The position is taken from fpad only, not from r.Location, so the rectangle is
 				// drawn relative to the graphics origin.
 				Rectangle rect = new Rectangle(

@@ -61,7 +61,7 @@ namespace BrariRen.PrintAdapters
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type type)
 		{
 			object retVal= null;
-			CellStyleMapping switchValue= (CellStyleMapping)value;
+			CellStyleMapping mapping= (CellStyleMapping)value;
 		
 			// The constructor argument order must match the constructor signature, int,
 			// ColumnIndexNumbering and then string, or GetConstructor returns null.
@@ -73,9 +73,9 @@ namespace BrariRen.PrintAdapters
 
 				ConstructorInfo info= typeof(CellStyleMapping).GetConstructor(ctorParams);
 
-				object[] ctorValues= new object[] {	switchValue.ColumnIndex,
-													switchValue.ColumnIndexNumbering,
-													switchValue.CellStyleName };
+				object[] ctorValues= new object[] {	mapping.ColumnIndex,
+													mapping.ColumnIndexNumbering,
+													mapping.CellStyleName };
 
 
 				retVal= new InstanceDescriptor(info, ctorValues);

@@ -28,14 +28,14 @@ namespace BrariRen.PrintAdapters
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 		{
 			object retVal= null;
-			ColumnHeader switchValue= (ColumnHeader)value;
+			ColumnHeader columnHeader= (ColumnHeader)value;
 
 			if(  destinationType == typeof(InstanceDescriptor) )
 			{
 				Type[] ctorParams= new Type[] {	typeof(string), typeof(int) };
 				ConstructorInfo info= typeof(ColumnHeader).GetConstructor(ctorParams);
 
-				object[] ctorValues= new object[] { switchValue.Text, switchValue.Width };
+				object[] ctorValues= new object[] { columnHeader.Text, columnHeader.Width };
 
 
 				// Passing false marks the descriptor as incomplete, so the designer may still

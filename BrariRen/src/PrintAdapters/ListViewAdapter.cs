@@ -12,7 +12,7 @@ namespace BrariRen.PrintAdapters
     {
         #region - property inputs -
         private System.Windows.Forms.ListView _listview;
-        private TableModel re;
+        private TableModel tablemodel;
         #endregion - property inputs -
 
         public ListViewAdapter(System.Windows.Forms.ListView listview, TableStyle tablestyle)
@@ -21,16 +21,16 @@ namespace BrariRen.PrintAdapters
             // The base Control is set as well, so code working only with the base type can reach
             // the ListView.
             this.Control = listview;
-            this.re = new TableModel();
+            this.tablemodel = new TableModel();
             // The style is shared by reference, so later changes made by ApplyTableStyle also
             // reach this model.
-            this.re.TableStyle = tablestyle;
+            this.tablemodel.TableStyle = tablestyle;
             // EndInit builds an adapter in the designer before a ListView is set.
             if (listview != null)
             {
                 DataTable table;
                 this.LoadListViewIntoData(listview, out table);
-                this.re.DataSource = table;
+                this.tablemodel.DataSource = table;
             }
         }
 
@@ -39,7 +39,7 @@ namespace BrariRen.PrintAdapters
         /// </summary>
         public override void DrawPage(Graphics g, Rectangle page, Rectangle margins, out Rectangle rused, out bool hasmorepages)
         {
-            re.DrawPage(g, page, margins, out rused, out hasmorepages);
+            tablemodel.DrawPage(g, page, margins, out rused, out hasmorepages);
         }
 
         /// <summary>

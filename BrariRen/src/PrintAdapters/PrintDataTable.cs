@@ -21,7 +21,7 @@ namespace BrariRen.PrintAdapters
 	{
 		private System.ComponentModel.Container components = null;   
 		private System.Data.DataTable dataTable= null;
-		private TableModel probeTable= null;
+		private TableModel tableModel= null;
 		private TableStyle tableStyle= new TableStyle();
 		private ELNEROLicense runtimeLicense= null;	
 
@@ -76,7 +76,7 @@ namespace BrariRen.PrintAdapters
 		#region Public Interface
 
 		/// <summary>
-		/// probeTable is only created in OnBeginPrint, so Draw must not be called before printing
+		/// tableModel is only created in OnBeginPrint, so Draw must not be called before printing
 		/// has begun.
 		/// </summary>
 		[Description("Render a portion of the tree into the given Rectangle. Call this function again with the next pages' rectangle to print the next set of nodes into it.")]
@@ -86,7 +86,7 @@ namespace BrariRen.PrintAdapters
 			tableStyle.BorderStyle.Draw(g, margins);
 
 			// adjust to exclude an inner border from the margins
-			probeTable.DrawPage(g, page, tableStyle.BorderStyle.SubtractBorders(margins),
+			tableModel.DrawPage(g, page, tableStyle.BorderStyle.SubtractBorders(margins),
 				out rused, out hasmorepages);
 
 			// The graphics state is saved and restored so that the rotation and text hint for the
@@ -169,7 +169,7 @@ namespace BrariRen.PrintAdapters
 		{
 			// A new model is built for every print job, so changes to the data or style between
 			// jobs are picked up and paging starts again from the first row.
-			probeTable = new TableModel(dataTable, tableStyle);
+			tableModel = new TableModel(dataTable, tableStyle);
 			base.OnBeginPrint(e);
 		}
 

@@ -165,10 +165,10 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		protected override void OnPrintPage(PrintPageEventArgs e)
 		{
-			bool Has = false;
-			this.Draw(e.Graphics, e.PageBounds, e.MarginBounds, out Rectangle used, out Has);
+			bool hasmorepages = false;
+			this.Draw(e.Graphics, e.PageBounds, e.MarginBounds, out Rectangle used, out hasmorepages);
 			// PrintDocument keeps raising PrintPage while this is true.
-			e.HasMorePages = Has;
+			e.HasMorePages = hasmorepages;
 			base.OnPrintPage(e);
 		}
 

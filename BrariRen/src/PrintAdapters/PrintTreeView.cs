@@ -203,12 +203,12 @@ namespace BrariRen.PrintAdapters
         /// <param name="e"></param>
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
-            bool Has = false;
+            bool hasmorepages = false;
             // The used area is not needed here, because the border has already been drawn inside
             // Draw.
-            this.Draw(e.Graphics, e.PageBounds, e.MarginBounds, out Rectangle used, out Has);
+            this.Draw(e.Graphics, e.PageBounds, e.MarginBounds, out Rectangle used, out hasmorepages);
             // PrintDocument keeps raising PrintPage while this is true.
-            e.HasMorePages = Has;
+            e.HasMorePages = hasmorepages;
             base.OnPrintPage(e);
         }
 

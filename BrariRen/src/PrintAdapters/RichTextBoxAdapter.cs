@@ -38,11 +38,11 @@ namespace BrariRen.PrintAdapters
         }
 
         /// <summary>
-        /// This multiplies rather than divides, so the result is 14.4 times the input value.
+        /// Page coordinates come in hundredths of an inch; EM_FORMATRANGE takes twips, 14.4 to each.
         /// </summary>
-        private int TWIPStoPixels(int twips)
+        private int HundredthInchToTwips(int hundredths)
         {
-            return (int)(twips * 14.4);
+            return (int)(hundredths * 14.4);
         }
 
         private const int WM_USER = 1024;
@@ -93,14 +93,14 @@ namespace BrariRen.PrintAdapters
 			FormatRange fmt = new FormatRange();
 			fmt.Range.Min = this.charstart;
 			fmt.Range.Max = rtb.TextLength;
-			fmt.Rect.Left = this.TWIPStoPixels(margins.Left);
-			fmt.Rect.Top = this.TWIPStoPixels(margins.Top);
-			fmt.Rect.Right = this.TWIPStoPixels(margins.Right);
-			fmt.Rect.Bottom = this.TWIPStoPixels(margins.Bottom);
-			fmt.PageRect.Left = this.TWIPStoPixels(page.Left);
-			fmt.PageRect.Top = this.TWIPStoPixels(page.Top);
-			fmt.PageRect.Right = this.TWIPStoPixels(page.Right);
-			fmt.PageRect.Bottom = this.TWIPStoPixels(page.Bottom);
+			fmt.Rect.Left = this.HundredthInchToTwips(margins.Left);
+			fmt.Rect.Top = this.HundredthInchToTwips(margins.Top);
+			fmt.Rect.Right = this.HundredthInchToTwips(margins.Right);
+			fmt.Rect.Bottom = this.HundredthInchToTwips(margins.Bottom);
+			fmt.PageRect.Left = this.HundredthInchToTwips(page.Left);
+			fmt.PageRect.Top = this.HundredthInchToTwips(page.Top);
+			fmt.PageRect.Right = this.HundredthInchToTwips(page.Right);
+			fmt.PageRect.Bottom = this.HundredthInchToTwips(page.Bottom);
 
 			IntPtr hdc = g.GetHdc();
 			fmt.Hdc = hdc;

@@ -194,7 +194,7 @@ namespace BrariRen.PrintAdapters
 			if (destinationType == typeof(InstanceDescriptor))
 			{
 				Type[] tTypes = new Type[] { typeof(CellStyle), typeof(BrariRen.Drawing.BorderStyle), typeof(CellStyle[]), typeof(CellStyleMapping[]) };
-				ConstructorInfo consstrTableStyle = typeof(RowStyle).GetConstructor(tTypes);
+				ConstructorInfo ctorRowStyle = typeof(RowStyle).GetConstructor(tTypes);
 
 				object[] oParameters = new object[4];
 				CellStyle[] cstylArray = new CellStyle[rstylValue.CellStyles.Count];
@@ -213,7 +213,7 @@ namespace BrariRen.PrintAdapters
 				oParameters[2] = cstylArray;
 				oParameters[3] = mapArray;
 
-				oReturn = new InstanceDescriptor(consstrTableStyle, oParameters);
+				oReturn = new InstanceDescriptor(ctorRowStyle, oParameters);
 			}
 			else if (destinationType == typeof(string))
 			{

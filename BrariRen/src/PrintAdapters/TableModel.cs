@@ -8,12 +8,12 @@ namespace BrariRen.PrintAdapters
 	/// </summary>
 	internal class TableModel : PrintAdapterBase
 	{
-		private DataTable headingrowtbl;
-		private int line;
-		private int lineindex;
+		private DataTable datasource;
+		private int rowcount;
+		private int startrow;
 		private Rectangle rectRender;
 		private TableStyle _tablestyle;
-		private TableRenderer owner;
+		private TableRenderer renderer;
 
 		public TableModel()
 		{
@@ -21,7 +21,7 @@ namespace BrariRen.PrintAdapters
 
 		public TableModel(DataTable table, TableStyle tablestyle)
 		{
-			this.headingrowtbl = table;
+			this.datasource = table;
 			this._tablestyle = tablestyle;
 		}
 
@@ -30,14 +30,14 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public DataTable DataSource
 		{
-			get{ return this.headingrowtbl; }
-			set{ this.headingrowtbl = value; }
+			get{ return this.datasource; }
+			set{ this.datasource = value; }
 		}
 
 		public int RowCount
 		{
 			// The count and bounds have no setters here; only code inside this class sets them.
-			get{ return this.line; }
+			get{ return this.rowcount; }
 		}
 
 		/// <summary>
@@ -45,8 +45,8 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public int StartRow
 		{
-			get{ return this.lineindex; }
-			set{ this.lineindex = value; }
+			get{ return this.startrow; }
+			set{ this.startrow = value; }
 		}
 
 		public Rectangle Bounds
@@ -65,63 +65,63 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public override void DrawPage(Graphics g, Rectangle page, Rectangle margins, out Rectangle rused, out bool hasmorepages)
 		{
-			int columns = this.headingrowtbl.Columns.Count;
+			int columns = this.datasource.Columns.Count;
 			this.rectRender = margins;
-			this.owner = new TableRenderer(this.headingrowtbl, this._tablestyle);
-			this.owner.Canvas = g;
-			this.owner.BeginTable();
+			this.renderer = new TableRenderer(this.datasource, this._tablestyle);
+			this.renderer.Canvas = g;
+			this.renderer.BeginTable();
 
 			int width = 0;
 			object[] headings = new object[columns];
 			for (int i = 0; i < columns; i++)
 			{
-				ColumnHeader colhead = this.owner.GetColumnHeaderByIndex(i);
-				headings[i] = this._tablestyle.AutoDetectHeadings ? this.headingrowtbl.Columns[i].ColumnName : colhead.Text;
+				ColumnHeader colhead = this.renderer.GetColumnHeaderByIndex(i);
+				headings[i] = this._tablestyle.AutoDetectHeadings ? this.datasource.Columns[i].ColumnName : colhead.Text;
 				width += colhead.Width;
 			}
 			int top = margins.Top;
-			top += this.DrawRow(this._tablestyle.HeadingRowStyle, headings, new Rectangle(margins.Left, top, width, this.owner.MeasureRow(this._tablestyle.HeadingRowStyle, headings)), -1, 0);
+			top += this.DrawRow(this._tablestyle.HeadingRowStyle, headings, new Rectangle(margins.Left, top, width, this.renderer.MeasureRow(this._tablestyle.HeadingRowStyle, headings)), -1, 0);
 
-			this.line = 0;
-			while (this.lineindex < this.headingrowtbl.Rows.Count)
+			this.rowcount = 0;
+			while (this.startrow < this.datasource.Rows.Count)
 			{
 				RowStyle rowstyle = this._tablestyle.BodyRowStyle;
 				if (this._tablestyle.RowStyles.Count > 0)
 				{
-					rowstyle = this._tablestyle.RowStyles[this.lineindex % this._tablestyle.RowStyles.Count];
+					rowstyle = this._tablestyle.RowStyles[this.startrow % this._tablestyle.RowStyles.Count];
 				}
-				object[] contents = this.headingrowtbl.Rows[this.lineindex].ItemArray;
-				Rectangle rectRow = new Rectangle(margins.Left, top, width, this.owner.MeasureRow(rowstyle, contents));
+				object[] contents = this.datasource.Rows[this.startrow].ItemArray;
+				Rectangle rectRow = new Rectangle(margins.Left, top, width, this.renderer.MeasureRow(rowstyle, contents));
 				// A row that does not fit waits for the next page, unless the page has no row yet.
-				if (this.line > 0 && rectRow.Bottom > margins.Bottom)
+				if (this.rowcount > 0 && rectRow.Bottom > margins.Bottom)
 				{
 					break;
 				}
-				top += this.DrawRow(rowstyle, contents, rectRow, this.lineindex, this.line + 1);
-				this.lineindex++;
-				this.line++;
+				top += this.DrawRow(rowstyle, contents, rectRow, this.startrow, this.rowcount + 1);
+				this.startrow++;
+				this.rowcount++;
 			}
-			this.owner.EndTable();
+			this.renderer.EndTable();
 
-			hasmorepages = this.lineindex < this.headingrowtbl.Rows.Count;
+			hasmorepages = this.startrow < this.datasource.Rows.Count;
 			rused = new Rectangle(margins.Left, margins.Top, width, top - margins.Top);
 			if (!hasmorepages)
 			{
 				// The next job, or the next repaint of a preview, starts from the first row.
-				this.lineindex = 0;
+				this.startrow = 0;
 			}
 		}
 
 		private int DrawRow(RowStyle rowstyle, object[] contents, Rectangle rectRow, int rowtotal, int rowonpage)
 		{
-			this.owner.RowBounds = rectRow;
-			this.owner.BeginRow(rowtotal, rowonpage);
+			this.renderer.RowBounds = rectRow;
+			this.renderer.BeginRow(rowtotal, rowonpage);
 			for (int i = 0; i < contents.Length; i++)
 			{
-				this.owner.DrawCell(rowstyle, i, contents[i]);
+				this.renderer.DrawCell(rowstyle, i, contents[i]);
 			}
-			this.owner.EndRow(rowtotal, rowonpage);
-			rowstyle.BorderStyle.Draw(this.owner.Canvas, rectRow);
+			this.renderer.EndRow(rowtotal, rowonpage);
+			rowstyle.BorderStyle.Draw(this.renderer.Canvas, rectRow);
 			return rectRow.Height;
 		}
 	}

@@ -218,7 +218,7 @@ namespace BrariRen.PrintAdapters
 			if (destinationType == typeof(InstanceDescriptor))
 			{
 				Type[] tTypes = new Type[] { typeof(string), typeof(RowStyle), typeof(RowStyle), typeof(RowStyle[]), typeof(ColumnHeader[]), typeof(BrariRen.Drawing.BorderStyle), typeof(bool) };
-				ConstructorInfo consstrTableStyle = typeof(TableStyle).GetConstructor(tTypes);
+				ConstructorInfo ctorTableStyle = typeof(TableStyle).GetConstructor(tTypes);
 
 				object[] oParameters = new object[7];
 				RowStyle[] rstylArray = new RowStyle[tstylValue.RowStyles.Count];
@@ -240,7 +240,7 @@ namespace BrariRen.PrintAdapters
 				oParameters[5] = tstylValue.BorderStyle;
 				oParameters[6] = tstylValue.AutoDetectHeadings;
 
-				oReturn = new InstanceDescriptor(consstrTableStyle, oParameters);
+				oReturn = new InstanceDescriptor(ctorTableStyle, oParameters);
 			}
 			else if (destinationType == typeof(string))
 			{
@@ -281,7 +281,7 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			TableStyle tstyleOriginal = (TableStyle)((TableStyle)value).Clone();
+			TableStyle tstyleEdited = (TableStyle)((TableStyle)value).Clone();
 			if (provider != null)
 			{
 				IWindowsFormsEditorService editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
@@ -289,14 +289,14 @@ namespace BrariRen.PrintAdapters
 				{
 					TableStyleEditorUI ui = new TableStyleEditorUI(editorService);
 					// set data in editor
-					ui.TableStyle = tstyleOriginal;
+					ui.TableStyle = tstyleEdited;
 					// show editor UI
 					DialogResult dr = ui.ShowDialog();
 					if (dr == DialogResult.OK)
 					{
 						context.OnComponentChanged();
 						// return updated value
-						return tstyleOriginal;
+						return tstyleEdited;
 					}
 				}
 			}

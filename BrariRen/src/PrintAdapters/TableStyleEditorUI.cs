@@ -59,7 +59,7 @@ namespace BrariRen.PrintAdapters
 
 		private System.ComponentModel.Container components = null;
 		private IWindowsFormsEditorService editorService = null;
-		private bool girdUpdating = false;
+		private bool gridUpdating = false;
 		private ArrayList styles = null;
 		/// <summary>
 		/// The preview model is built once, on the first paint, around the tableStyle instance
@@ -92,9 +92,9 @@ namespace BrariRen.PrintAdapters
 			// The flag is raised only around InitializeForm here, so resetting the list selection
 			// during setup skips the confirm-and-copy logic in the list handler. The other
 			// constructors leave it false.
-			girdUpdating = true;
+			gridUpdating = true;
 			InitializeForm();
-			girdUpdating = false;
+			gridUpdating = false;
 			editorService = svc;
 		}
 
@@ -305,7 +305,7 @@ namespace BrariRen.PrintAdapters
 			this.lstStyles.SelectedIndexChanged += new System.EventHandler(
 				delegate(object sender, EventArgs e) {
 					bool cont = true;
-					if (!girdUpdating) {
+					if (!gridUpdating) {
 						TableStyle ts = this.lstStyles.SelectedItem as TableStyle;
 						if (ts != null) {
 							if (tableStyle.Name.Length == 0) {
@@ -490,7 +490,7 @@ namespace BrariRen.PrintAdapters
 			ss.Add(Basic());
 			ss.Add(Standard1());
 			ss.Add(Standard2());
-			ss.Add(Fancy1());
+			ss.Add(Highlight1());
 			return ss;
 		}
 
@@ -545,10 +545,7 @@ namespace BrariRen.PrintAdapters
 				tableBorders, true);
 			return ts;
 		}
-		/// <summary>
-		/// This preset is named "Highlight 1", not after its method.
-		/// </summary>
-		private TableStyle Fancy1() {
+		private TableStyle Highlight1() {
 			BorderStyle altGridLines = new BorderStyle(new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, false, 1f), new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, false, 1f),
 				new LineStyle(Color.LightGray, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f), new LineStyle(Color.LightGray, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f));
 			BorderStyle topBottomBorders = new BorderStyle(new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f), new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f),

@@ -106,7 +106,7 @@ namespace BrariRen.PrintAdapters
 
 		// Answers whether the ancestor drawn in the column levels up from node (node itself
 		// when levels is 1) is the last of its siblings, so no line passes down that column.
-		protected bool Sibling(int levels, System.Windows.Forms.TreeNode node)
+		protected bool IsLastSibling(int levels, System.Windows.Forms.TreeNode node)
 		{
 			for(int i = 1; i < levels; i++)
 			{
@@ -128,7 +128,7 @@ namespace BrariRen.PrintAdapters
 				{
 					// The sibling check walks from the node's parent, with m_level - i giving how
 					// many levels up the column sits.
-					bool sibling = Sibling(m_level - i, m_node.Parent);
+					bool lastSibling = IsLastSibling(m_level - i, m_node.Parent);
 
 					System.Drawing.Rectangle r = new System.Drawing.Rectangle(location, new System.Drawing.Size(tree.Indent, tree.ItemHeight));
 					// Column 0 gets a line only when root lines are shown; deeper columns always
@@ -138,7 +138,7 @@ namespace BrariRen.PrintAdapters
 					{
 						// A vertical pass-through line is drawn only where the ancestor in that
 						// column has a later sibling.
-						if(!sibling)
+						if(!lastSibling)
 						{
 							DrawLine(g, r, brush, TreeLineElements.NoChild, TreePlusMinusElements.None);
 						}

@@ -8,7 +8,7 @@ namespace BrariRen.PrintAdapters
 	internal class TreeViewAdapter : PrintAdapterBase
 	{
 		#region - properties -
-		private ArrayList trrs;
+		private ArrayList rootnodes;
 		private ArrayList printnodes;
 		private bool showexp = true;
 		private int nodeindex;
@@ -22,7 +22,7 @@ namespace BrariRen.PrintAdapters
 			this.showexp = showexpand;
             // The root list starts empty, and a new adapter never inherits roots from an earlier
             // one.
-            this.trrs = new ArrayList();
+            this.rootnodes = new ArrayList();
 		}
 
 		public bool TreeExpanded
@@ -45,7 +45,7 @@ namespace BrariRen.PrintAdapters
 
 		public ArrayList RootNodes
 		{
-			get{ return this.trrs; }
+			get{ return this.rootnodes; }
 		}
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace BrariRen.PrintAdapters
 			{
 				// The nodes to print are listed once per job, in the order the tree shows them.
 				this.printnodes = new ArrayList();
-				foreach (TreeNode node in this.autodetectroots ? (IEnumerable)tree.Nodes : this.trrs)
+				foreach (TreeNode node in this.autodetectroots ? (IEnumerable)tree.Nodes : this.rootnodes)
 				{
 					this.AddPrintNodes(node);
 				}

@@ -98,7 +98,7 @@ namespace BrariRen.Drawing.Design
 
 			// The cast throws for a null value or one that is not a BorderStyle, before the
 			// destination type is checked.
-			BorderStyle system=(BorderStyle)value;
+			BorderStyle borderStyle=(BorderStyle)value;
 
 			if (destinationType==typeof(InstanceDescriptor))
 			{
@@ -106,7 +106,7 @@ namespace BrariRen.Drawing.Design
 				// returns null.
 				Type [] signature=new Type[]{typeof(LineStyle),typeof(LineStyle),typeof(LineStyle),typeof(LineStyle)};
 				ConstructorInfo ci=typeof(BorderStyle).GetConstructor(signature);
-				object [] constructorValues=new object[]{system.TopLineStyle,system.BottomLineStyle,system.LeftLineStyle,system.RightLineStyle};				
+				object [] constructorValues=new object[]{borderStyle.TopLineStyle,borderStyle.BottomLineStyle,borderStyle.LeftLineStyle,borderStyle.RightLineStyle};				
 				// false marks the descriptor as not a complete description, so the designer may
 				// still serialise further members.
 				result=new InstanceDescriptor(ci, constructorValues, false);
@@ -117,10 +117,10 @@ namespace BrariRen.Drawing.Design
 					culture = CultureInfo.CurrentCulture;	
 				TypeConverter converter = TypeDescriptor.GetConverter(typeof(LineStyle));
 				string[] borders =	{
-							converter.ConvertToString(context, culture,system.TopLineStyle),
-							converter.ConvertToString(context,culture,system.BottomLineStyle), 
-							converter.ConvertToString(context, culture,system.LeftLineStyle),
-							converter.ConvertToString(context,culture,system.RightLineStyle)};
+							converter.ConvertToString(context, culture,borderStyle.TopLineStyle),
+							converter.ConvertToString(context,culture,borderStyle.BottomLineStyle), 
+							converter.ConvertToString(context, culture,borderStyle.LeftLineStyle),
+							converter.ConvertToString(context,culture,borderStyle.RightLineStyle)};
 				// A space follows each separator; ConvertFrom trims only the whole string, not
 				// each part.
 				result = string.Join(culture.TextInfo.ListSeparator + " ", borders);				

@@ -253,7 +253,7 @@ namespace BrariRen.Drawing.Design
 			this.listStyle.ScrollAlwaysVisible = true;
 			this.listStyle.Size = new System.Drawing.Size(152, 104);
 			this.listStyle.TabIndex = 9;
-			this.listStyle.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBox1_DrawItem);
+			this.listStyle.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listStyle_DrawItem);
 			this.listStyle.SelectedIndexChanged += new System.EventHandler(this.listStyle_SelectedIndexChanged);
 			// 
 			// label1
@@ -537,7 +537,7 @@ namespace BrariRen.Drawing.Design
 			Thickness = (float)cmbThickness.SelectedItem;
 		}
 
-		private void listBox1_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
+		private void listStyle_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
 			if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 				ControlPaint.DrawFocusRectangle(e.Graphics,e.Bounds,Color.Black,Color.White);

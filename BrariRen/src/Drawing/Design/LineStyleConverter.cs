@@ -39,15 +39,15 @@ namespace BrariRen.Drawing.Design
 
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
-			string switchValue= value as string;
+			string text= value as string;
 			object retVal= null;
 
-			if( switchValue != null )
+			if( text != null )
 			{
 				// After trimming, an empty string gives null instead of a LineStyle.
-				switchValue= switchValue.Trim();
+				text= text.Trim();
 
-				if( switchValue.Length != 0 )
+				if( text.Length != 0 )
 				{
 					if( culture == null )
 					{
@@ -57,7 +57,7 @@ namespace BrariRen.Drawing.Design
 					// Only the first character of the culture's list separator is used to split,
 					// and the spaces that ConvertTo adds after it are left for the Color and enum
 					// converters to handle.
-					string[]values= switchValue.Split(culture.TextInfo.ListSeparator[0]);
+					string[]values= text.Split(culture.TextInfo.ListSeparator[0]);
 					// A colour without a name is written as a list of its own ("R, G, B"), so the
 					// colour is all but the last three entries.
 					if( values.Length > 4 )
@@ -90,7 +90,7 @@ namespace BrariRen.Drawing.Design
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 		{
 			object retVal= null;
-			LineStyle switchValue= (LineStyle)value;
+			LineStyle lineStyle= (LineStyle)value;
 
 			if( destinationType == typeof(InstanceDescriptor) )
 			{
@@ -98,10 +98,10 @@ namespace BrariRen.Drawing.Design
 				ConstructorInfo info= typeof(LineStyle).GetConstructor(ctorParams);
 
 				object[] ctorValues= new object[] {
-													  switchValue.Color,
-													  switchValue.Style,
-													  switchValue.Visible,
-													  switchValue.Width
+													  lineStyle.Color,
+													  lineStyle.Style,
+													  lineStyle.Visible,
+													  lineStyle.Width
 												  };
 
 
@@ -118,13 +118,13 @@ namespace BrariRen.Drawing.Design
 
 				string[] vals= new string[] {
 												TypeDescriptor.GetConverter(typeof(Color)).
-												ConvertToString(context, culture, switchValue.Color),
+												ConvertToString(context, culture, lineStyle.Color),
 												TypeDescriptor.GetConverter(typeof(DashStyle)).
-												ConvertToString(context, culture, switchValue.Style),
+												ConvertToString(context, culture, lineStyle.Style),
 												TypeDescriptor.GetConverter(typeof(bool)).
-												ConvertToString(context, culture, switchValue.Visible),
+												ConvertToString(context, culture, lineStyle.Visible),
 												TypeDescriptor.GetConverter(typeof(float)).
-												ConvertToString(context, culture, switchValue.Width)
+												ConvertToString(context, culture, lineStyle.Width)
 											};
 
 				// A space follows each separator, and ConvertFrom must accept this exact format
