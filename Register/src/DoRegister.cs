@@ -8,7 +8,7 @@ namespace Register {
 		/// </summary>
 		[STAThread]
 		static void Main(string[] args) {
-			PrintTreeView d = new PrintTreeView(true);
+			new PrintTreeView(true);
 		}
 	}
 }

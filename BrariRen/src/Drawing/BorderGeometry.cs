@@ -116,8 +116,7 @@ namespace BrariRen.Drawing
 			get
 			{
                 // Corners are not shifted, unlike the edge points.
-                Point tmp = this.rectangle.Location;
-                return tmp;
+                return this.rectangle.Location;
 			}
 		}
 
@@ -125,8 +124,7 @@ namespace BrariRen.Drawing
 		{
 			get
 			{
-                Point tmp = new Point(this.rectangle.Location.X + this.rectangle.Width, this.rectangle.Location.Y);
-                return tmp;
+                return new Point(this.rectangle.Location.X + this.rectangle.Width, this.rectangle.Location.Y);
 			}
 		}
 
@@ -134,8 +132,7 @@ namespace BrariRen.Drawing
 		{
 			get
 			{
-                Point tmp = new Point(this.rectangle.Location.X, this.rectangle.Location.Y + this.rectangle.Height);
-                return tmp;
+                return new Point(this.rectangle.Location.X, this.rectangle.Location.Y + this.rectangle.Height);
 			}
 		}
 
@@ -143,8 +140,7 @@ namespace BrariRen.Drawing
 		{
 			get
 			{
-                Point tmp = new Point(this.rectangle.Location.X + this.rectangle.Width, this.rectangle.Location.Y + this.rectangle.Height);
-                return tmp;
+                return new Point(this.rectangle.Location.X + this.rectangle.Width, this.rectangle.Location.Y + this.rectangle.Height);
 			}
 		}
 		#endregion Properties

@@ -93,8 +93,7 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public object Clone()
 		{
-			CellStyle newCellStyle = new CellStyle(Name, Font, BackColor, ForeColor, BorderStyles);
-			return newCellStyle;
+			return new CellStyle(Name, Font, BackColor, ForeColor, BorderStyles);
 		}
 
 		#endregion
@@ -204,12 +203,11 @@ namespace BrariRen.PrintAdapters
 		public override object CreateInstance(ITypeDescriptorContext context, System.Collections.IDictionary propertyValues)
 		{
 			// All five entries must be present, since a missing Color entry cannot be unboxed.
-			CellStyle cs = new CellStyle((string)propertyValues["Name"],
-										 (Font)propertyValues["Font"],
-										 (Color )propertyValues["BackColor"],
-										 (Color)propertyValues["ForeColor"],
-										 (BorderStyle)propertyValues["BorderStyles"]);
-			return cs;
+			return new CellStyle((string)propertyValues["Name"],
+								  (Font)propertyValues["Font"],
+								  (Color )propertyValues["BackColor"],
+								  (Color)propertyValues["ForeColor"],
+								  (BorderStyle)propertyValues["BorderStyles"]);
 		}
 
 
@@ -221,8 +219,7 @@ namespace BrariRen.PrintAdapters
 
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(value, attributes);
-			return properties;
+			return System.ComponentModel.TypeDescriptor.GetProperties(value, attributes);
 		}
 
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)

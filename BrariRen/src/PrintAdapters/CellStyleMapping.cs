@@ -17,9 +17,9 @@ namespace BrariRen.PrintAdapters
 		private int mColumnIndex = 0;
 		private ColumnIndexNumbering mColumnIndexNumbering = ColumnIndexNumbering.FromLeft;
 		/// <summary>
-		/// Same text as DefaultName, so a new mapping refers to the default style.
+		/// A new mapping refers to the default style.
 		/// </summary>
-		private string mCellStyleName = "(default)";
+		private string mCellStyleName = DefaultName;
 
 		private object mContextInstance = null;
 
@@ -94,8 +94,7 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public object Clone()
 		{
-			CellStyleMapping csmNew = new CellStyleMapping(ColumnIndex, ColumnIndexNumbering, CellStyleName);
-			return csmNew;
+			return new CellStyleMapping(ColumnIndex, ColumnIndexNumbering, CellStyleName);
 		}
 	}
 }

@@ -24,11 +24,9 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public override object CreateInstance(ITypeDescriptorContext context, IDictionary propertyValues)
 		{
-			CellStyleMapping value= new CellStyleMapping((int)propertyValues["ColumnIndex"],
-															(ColumnIndexNumbering) propertyValues["ColumnIndexNumbering"],
-															(string)propertyValues["CellStyleName"]);
-
-			return value;
+			return new CellStyleMapping((int)propertyValues["ColumnIndex"],
+										(ColumnIndexNumbering) propertyValues["ColumnIndexNumbering"],
+										(string)propertyValues["CellStyleName"]);
 		}
 
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
@@ -38,9 +36,7 @@ namespace BrariRen.PrintAdapters
 
 		public override PropertyDescriptorCollection GetProperties (ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection props= TypeDescriptor.GetProperties(value, attributes);
-
-			return props;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 
 

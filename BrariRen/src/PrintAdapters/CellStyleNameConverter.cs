@@ -28,10 +28,9 @@ namespace BrariRen.PrintAdapters
 
 		private StandardValuesCollection RetrieveCurrentStyles(ITypeDescriptorContext context)
 		{
-			StandardValuesCollection retVal= null;
 			// "(default)" is always the first entry, so the list is never empty even when no owner
 			// or style collection is found.
-			ArrayList styleNames= new ArrayList(new string[] { "(default)" });
+			ArrayList styleNames= new ArrayList(new string[] { CellStyleMapping.DefaultName });
 
 			// retrive the object this converter is working on
 			int ctr;
@@ -42,8 +41,8 @@ namespace BrariRen.PrintAdapters
 			{
 				if( props[ctr].Name == "ContextInstance" )
 				{
-					object probeColumn = props[ctr].GetValue(context.Instance, null);
-					if( probeColumn == null )
+					object owner = props[ctr].GetValue(context.Instance, null);
+					if( owner == null )
 					{
 						break;
 					}
@@ -51,13 +50,13 @@ namespace BrariRen.PrintAdapters
 					// now search for a property called
 					// CellStyles, collection of type CellStyleCollection
 					int ctr2;
-					PropertyInfo[] props2= probeColumn.GetType().GetProperties();
+					PropertyInfo[] props2= owner.GetType().GetProperties();
 					for( ctr2= 0; ctr2 < props2.Length; ++ctr2 )
 					{
 						// this should be our CellStyles object
 						if( props2[ctr2].PropertyType == typeof(CellStyleCollection) )
 						{
-							CellStyleCollection cellStyles= props2[ctr2].GetValue(probeColumn, null) as CellStyleCollection;
+							CellStyleCollection cellStyles= props2[ctr2].GetValue(owner, null) as CellStyleCollection;
 							if( cellStyles == null )
 							{
 								break;
@@ -75,8 +74,7 @@ namespace BrariRen.PrintAdapters
 				}
 			}
 
-			retVal= new StandardValuesCollection(styleNames);
-			return retVal;
+			return new StandardValuesCollection(styleNames);
 		}
 	}
 }

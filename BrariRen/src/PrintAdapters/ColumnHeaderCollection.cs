@@ -7,7 +7,7 @@ namespace BrariRen.PrintAdapters {
 	public class ColumnHeaderCollection:CollectionBase {
 
 		public void Add (ColumnHeader value) {
-			this.List.Add((object)value);
+			this.List.Add(value);
 		} // Add
 
 		/// <summary>
@@ -15,7 +15,7 @@ namespace BrariRen.PrintAdapters {
 		/// </summary>
 		public void AddRange (ColumnHeader[] values) {
 			foreach(ColumnHeader item in values) {
-				this.List.Add((object)item);
+				this.List.Add(item);
 			} //for
 		} // AddRange
 		

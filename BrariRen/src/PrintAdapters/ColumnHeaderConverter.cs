@@ -57,9 +57,8 @@ namespace BrariRen.PrintAdapters
 		public override object CreateInstance(ITypeDescriptorContext context, IDictionary propertyValues)
 		{
 			// Both keys must be present, and Width must be an int or the unboxing cast throws.
-			ColumnHeader colHead= new ColumnHeader((string) propertyValues["Text"],
-													(int) propertyValues["Width"]);
-			return colHead;
+			return new ColumnHeader((string) propertyValues["Text"],
+									(int) propertyValues["Width"]);
 		}
 
 		public override bool GetCreateInstanceSupported(ITypeDescriptorContext context)
@@ -69,9 +68,7 @@ namespace BrariRen.PrintAdapters
 
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection props= TypeDescriptor.GetProperties(value, attributes);
-
-			return props;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)

@@ -223,11 +223,9 @@ namespace BrariRen.PrintAdapters
 		{
 			// The caller owns the returned Bitmap and must dispose it. A missing resource makes
 			// the stream null, and the Bitmap constructor then throws.
-			Bitmap b= new Bitmap (
+			return new Bitmap (
 				GetType().Module.Assembly.GetManifestResourceStream(
 					"BrariRen.PrintAdapters.printadapters title.gif" ) );
-
-			return b;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -239,10 +237,8 @@ namespace BrariRen.PrintAdapters
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public Icon GetIcon()
 		{
-			Icon icon = new Icon( GetType().Module.Assembly.GetManifestResourceStream(
+			return new Icon( GetType().Module.Assembly.GetManifestResourceStream(
 				"BrariRen.PrintAdapters.tmglogo.ico" ) );
-
-			return icon;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]

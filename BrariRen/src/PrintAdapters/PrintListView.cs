@@ -395,7 +395,7 @@ namespace BrariRen.PrintAdapters
             this._printview = new ListViewAdapter(this._listview, this._tablestyle);
             // A style still named "(default)" is reloaded from the ListView even when CustomStyle
             // is set, so a style that was never edited follows the control.
-            if (!this.CustomStyle || this._tablestyle.Name == "(default)")
+            if (!this.CustomStyle || this._tablestyle.Name == TableStyle.DefaultStyleName)
             {
                 this.LoadTableStyle();
             }

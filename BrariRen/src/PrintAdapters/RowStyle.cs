@@ -201,12 +201,12 @@ namespace BrariRen.PrintAdapters
 				int j;
 				for (j = 0; j < rstylValue.CellStyles.Count; j++)
 				{
-					cstylArray[j] = (CellStyle)rstylValue.CellStyles[j];
+					cstylArray[j] = rstylValue.CellStyles[j];
 				}
 				CellStyleMapping[] mapArray = new CellStyleMapping[rstylValue.CellStyleMappings.Count];
 				for (int i = 0; i < rstylValue.CellStyleMappings.Count; i++)
 				{
-					mapArray[i] = (CellStyleMapping)rstylValue.CellStyleMappings[i];
+					mapArray[i] = rstylValue.CellStyleMappings[i];
 				}
 				oParameters[0] = rstylValue.CellStyleDefault;
 				oParameters[1] = rstylValue.BorderStyle;
@@ -228,8 +228,7 @@ namespace BrariRen.PrintAdapters
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
 			// Exposes the value's own properties so the property grid can expand it.
-			PropertyDescriptorCollection oReturnPropDescColl = TypeDescriptor.GetProperties(value, attributes);
-			return oReturnPropDescColl;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
 		{

@@ -27,7 +27,7 @@ namespace BrariRen.PrintAdapters
 		}
 
 		public void CopyTo(RowStyle[] array,int index){
-			((ICollection) List).CopyTo(array,index);
+			List.CopyTo(array,index);
 		}
 
 		public int IndexOf(RowStyle value){

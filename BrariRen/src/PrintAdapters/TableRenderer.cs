@@ -88,7 +88,6 @@ namespace BrariRen.PrintAdapters
 				_celstyleLast = celstyle;
 				_brush = new SolidBrush(celstyle.ForeColor);
 				if (_brushBackground != null) _brushBackground.Dispose();
-				_celstyleLast = celstyle;
 				_brushBackground = new SolidBrush(celstyle.BackColor);
 			}
 			brushForeground = _brush;

@@ -41,12 +41,9 @@ namespace BrariRen.PrintAdapters
 		/// </summary>
 		public TableStyle()
 		{
-			Font fontTemp = new Font("Microsoft Sans Serif", 8.25F);
-			_rowstylBodyDefault = new RowStyle(fontTemp);
-			Font fontHeaderTemp = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
-			_rowstylHeadingDefault = new RowStyle(fontHeaderTemp);
+			_rowstylBodyDefault = new RowStyle(new Font("Microsoft Sans Serif", 8.25F));
+			_rowstylHeadingDefault = new RowStyle(new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold));
 			_rowstylecoll = new RowStyleCollection();
-			Font fontTemp2 = new Font("Microsoft Sans Serif", 12, FontStyle.Bold);
 		}
 		public TableStyle(Font defaultFont)
 		{
@@ -225,12 +222,12 @@ namespace BrariRen.PrintAdapters
 				int i;
 				for (i = 0; i < tstylValue.RowStyles.Count; i++)
 				{
-					rstylArray[i] = (RowStyle)tstylValue.RowStyles[i];
+					rstylArray[i] = tstylValue.RowStyles[i];
 				}
 				ColumnHeader[] chArray = new ColumnHeader[tstylValue.Columns.Count];
 				for (i = 0; i < tstylValue.Columns.Count; i++)
 				{
-					chArray[i] = (ColumnHeader)tstylValue.Columns[i];
+					chArray[i] = tstylValue.Columns[i];
 				}
 				oParameters[0] = tstylValue.Name;
 				oParameters[1] = tstylValue.BodyRowStyle;
@@ -254,8 +251,7 @@ namespace BrariRen.PrintAdapters
 		}
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection oReturnPropDescColl = TypeDescriptor.GetProperties(value, attributes);
-			return oReturnPropDescColl;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 		/// <summary>
 		/// With a known instance, the property grid expands it only when it is exactly TableStyle

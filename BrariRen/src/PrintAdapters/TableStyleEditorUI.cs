@@ -164,7 +164,7 @@ namespace BrariRen.PrintAdapters
 			this.pgdTableStyle.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(
 				delegate(object s, PropertyValueChangedEventArgs e) {
 					this.lstStyles.SelectedIndex = -1;
-					tableStyle.Name = "(custom)";
+					tableStyle.Name = TableStyle.CustomStyleName;
 					this.panelPreview.Invalidate();
 				}
 			);
@@ -311,7 +311,7 @@ namespace BrariRen.PrintAdapters
 							if (tableStyle.Name.Length == 0) {
 								cont = true;
 							}
-							else if (tableStyle.Name == "(custom)") {
+							else if (tableStyle.Name == TableStyle.CustomStyleName) {
 								cont = (MessageBox.Show("Selecting a preset style will overwrite your current style settings. Are you sure you want to do this?", "Apply Style",
 									MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
 							}
@@ -518,11 +518,10 @@ namespace BrariRen.PrintAdapters
 			CellStyle cellStyle = new CellStyle("", new Font("Microsoft Sans Serif", 8.25f), Color.WhiteSmoke, Color.Black, gridLines);
 			CellStyle headerStyle = new CellStyle("", new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold), Color.Silver, Color.Black, headingGridLines);
 			// create style
-			TableStyle ts = new TableStyle("Standard 1",
+			return new TableStyle("Standard 1",
 				new RowStyle(cellStyle, topBottomBorders, new CellStyle[] {}, new CellStyleMapping[] {}),
 				new RowStyle(headerStyle, headingTopBottomBorders, new CellStyle[] {}, new CellStyleMapping[] {}), new RowStyle[] {}, new ColumnHeader[] {},
 				tableBorders, true);
-			return ts;
 		}
 		private TableStyle Standard2() {
 			BorderStyle altGridLines = new BorderStyle(new LineStyle(Color.LightGray, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f), new LineStyle(Color.LightGray, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f),
@@ -539,11 +538,10 @@ namespace BrariRen.PrintAdapters
 			CellStyle cellStyle = new CellStyle("", new Font("Microsoft Sans Serif", 8.25f), Color.WhiteSmoke, Color.Black, altGridLines);
 			CellStyle headerStyle = new CellStyle("", new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold), Color.Silver, Color.Black, headingGridLines);
 			// create style
-			TableStyle ts = new TableStyle("Standard 2",
+			return new TableStyle("Standard 2",
 				new RowStyle(cellStyle, topBottomBorders, new CellStyle[] {}, new CellStyleMapping[] {}),
 				new RowStyle(headerStyle, headingTopBottomBorders, new CellStyle[] {}, new CellStyleMapping[] {}), new RowStyle[] {}, new ColumnHeader[] {},
 				tableBorders, true);
-			return ts;
 		}
 		private TableStyle Highlight1() {
 			BorderStyle altGridLines = new BorderStyle(new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, false, 1f), new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, false, 1f),
@@ -560,16 +558,12 @@ namespace BrariRen.PrintAdapters
 				new LineStyle(Color.LightGray, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f), new LineStyle(Color.LightGray, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f));
 			BorderStyle tableBorders = new BorderStyle(new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f), new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f),
 				new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f), new LineStyle(Color.Black, System.Drawing.Drawing2D.DashStyle.Solid, true, 1f));
-			string styleName = "Highlight 1";
 			// cell data
 			CellStyle cellStyle = new CellStyle("", new Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0), Color.WhiteSmoke, Color.Black, altGridLines);
-			// This is the same BorderStyle instance, not a copy, so normal rows and their borders
-			// share it.
-			BorderStyle altTopBottomBorders = topBottomBorders;
 			// Mapping index 0 with FromRight selects the last column. In the three-column preview
 			// that is Telephone, which gets the PapayaWhip "styleRHcolumn" style. The mapping name
 			// must match the CellStyle name exactly.
-			RowStyle normalRow = new RowStyle(cellStyle, altTopBottomBorders,
+			RowStyle normalRow = new RowStyle(cellStyle, topBottomBorders,
 				new CellStyle[] {
 									new CellStyle("styleRHcolumn", new Font("Verdana", 8.25f), Color.PapayaWhip, Color.Black, rhColumnGridLines)},
 				new CellStyleMapping[] {
@@ -577,18 +571,16 @@ namespace BrariRen.PrintAdapters
 			// The header font is 9.75pt, larger than the 8.25pt body, so header rows are taller
 			// than data rows.
 			CellStyle headerStyle = new CellStyle("", new Font("Verdana", 9.75f, FontStyle.Bold, GraphicsUnit.Point, 0), Color.Silver, Color.Black, headingGridLines);
-			BorderStyle headerTopBottomBorders = headingTopBottomBorders;
 			// The header's rightmost column is mapped the same way to "headingRHcolumn", shown in
 			// BurlyWood.
-			RowStyle headerRow = new RowStyle(headerStyle, headerTopBottomBorders, new CellStyle[] {
+			RowStyle headerRow = new RowStyle(headerStyle, headingTopBottomBorders, new CellStyle[] {
 																								   new CellStyle("headingRHcolumn", new Font("Verdana", 9.75f, FontStyle.Bold),
 																								   Color.BurlyWood, Color.Black, headingRHColumnGridLines)},
 				new CellStyleMapping[] {
 										   new CellStyleMapping(0, ColumnIndexNumbering.FromRight, "headingRHcolumn")});
 			// create style
-			TableStyle ts = new TableStyle(styleName, normalRow, headerRow, new RowStyle[] {}, new ColumnHeader[] {},
+			return new TableStyle("Highlight 1", normalRow, headerRow, new RowStyle[] {}, new ColumnHeader[] {},
 				tableBorders, true);
-			return ts;
 		}
 		#endregion
 	}

@@ -150,8 +150,7 @@ namespace BrariRen.Drawing.Design
 		{
 			// The properties of the value itself are returned, so the four sides expand in a
 			// property grid.
-			PropertyDescriptorCollection props=TypeDescriptor.GetProperties(value, attributes);	
-			return props;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 
 

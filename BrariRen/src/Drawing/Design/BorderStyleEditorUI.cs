@@ -419,8 +419,7 @@ namespace BrariRen.Drawing.Design
 			float[] sizes = {1,2,3,4,5,6,7,8,9,10};
 			foreach (float i in sizes)
 			{
-				float theNum = (float)i;
-				cmbThickness.Items.Add(theNum);
+				cmbThickness.Items.Add(i);
 			}
 			cmbThickness.SelectedIndex = 0;
 		}

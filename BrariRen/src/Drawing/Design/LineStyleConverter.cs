@@ -162,9 +162,7 @@ namespace BrariRen.Drawing.Design
 
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection props= TypeDescriptor.GetProperties(value, attributes);
-
-			return props;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)

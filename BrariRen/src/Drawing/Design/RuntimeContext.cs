@@ -73,7 +73,7 @@ namespace BrariRen.Drawing.Design
 			_runtimeContextUI.Controls.Add(_control);
 			
 			// Display it below and to the left of the control that has focus
-			_runtimeContextUI.Top = _controlReference.Top + _controlReference.Height;;
+			_runtimeContextUI.Top = _controlReference.Top + _controlReference.Height;
 			_runtimeContextUI.Left = _controlReference.Left + _controlReference.Width - _runtimeContextUI.Width;
 			// Top and Left are computed in the form's client coordinates, and StartPosition Manual
 			// lets this screen location stay in effect.
