@@ -26,7 +26,7 @@ namespace BrariRen.Drawing.Design
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{			
 			// The dialog edits a clone, so a cancelled dialog leaves the original untouched.
-			BorderStyle borderStyleNews = ((BorderStyle)value).Clone() as BorderStyle;
+			BorderStyle newBorderStyle = ((BorderStyle)value).Clone() as BorderStyle;
 
 			if (provider != null)
 			{
@@ -35,7 +35,7 @@ namespace BrariRen.Drawing.Design
 				if (editorService != null)
 				{
 					BorderStyleEditorUI borderStyleUIEditor = new BorderStyleEditorUI(editorService);
-					borderStyleUIEditor.BorderStyle = borderStyleNews;
+					borderStyleUIEditor.BorderStyle = newBorderStyle;
 					DialogResult dr = borderStyleUIEditor.ShowDialog();
 					// The form is closed and its result read, so its window handles can go.
 					borderStyleUIEditor.Dispose();
@@ -44,7 +44,7 @@ namespace BrariRen.Drawing.Design
 					{
 						// This is reached only on OK; context is used without a null check here.
 						context.OnComponentChanged();
-						return borderStyleNews;
+						return newBorderStyle;
 					}
 				}
 			}
